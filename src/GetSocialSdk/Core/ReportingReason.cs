@@ -1,0 +1,11 @@
+namespace GetSocialSdk.Core
+{
+    /// <summary>
+    /// The underlying values follow declaration order, so reordering the members changes them.
+    /// </summary>
+    public enum ReportingReason
+    {
+        Spam,
+        InappropriateContent
+    }
+}

@@ -1,5 +1,3 @@
-using Direct.Modal;
-using PathologicalGames;
 using SmartLocalization;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,5 @@
 using System;
 using DG.Tweening;
-using Facebook.Unity;
 using SmartLocalization;
 using UnityEngine;
 using UnityEngine.UI;
@@ -182,6 +181,7 @@ public class NewLoadingScreenBehaviour : Singleton<NewLoadingScreenBehaviour>
     {
         // Loading the empty scene in Single mode unloads the current one first, so the two scenes
         // are never in memory together.
+        bool fromSimulation = GameUtils.IsInSimulationScene();
         async = SceneManager.LoadSceneAsync("State_Empty", LoadSceneMode.Single);
 
         while (!async.isDone)
@@ -191,7 +191,7 @@ public class NewLoadingScreenBehaviour : Singleton<NewLoadingScreenBehaviour>
 
         // Pool data is cleared except when leaving the simulation scene for a scene other than
         // "State_Game".
-        if (GameUtils.IsInSimulationScene())
+        if (fromSimulation)
         {
             if (nextScene == "State_Game")
             {
@@ -225,13 +225,14 @@ public class NewLoadingScreenBehaviour : Singleton<NewLoadingScreenBehaviour>
     /// </summary>
     private System.Collections.IEnumerator _Load(string nextScene)
     {
+        bool fromSimulation = GameUtils.IsInSimulationScene();
         async = SceneManager.LoadSceneAsync("State_Empty", LoadSceneMode.Single);
         while (!async.isDone)
         {
             yield return null;
         }
 
-        if (GameUtils.IsInSimulationScene())
+        if (fromSimulation)
         {
             if (nextScene == "State_Game")
             {

@@ -37,11 +37,11 @@ public class RatingRewardItemController : MonoBehaviour
         transform.DOScale(1f, 0.3f).SetEase(Ease.OutBack);
     }
     /// <summary>
-    /// Only Currency and Diamond rewards have a fly effect. Other types just fade.
+    /// Only Coin and Diamond rewards have a fly effect. Other types just fade.
     /// </summary>
     private void ShowEffect()
     {
-        if (reward.rewardType == RatingRewardType.Currency)
+        if (reward.rewardType == RatingRewardType.Coin)
         {
             MonoSingleton<SimulationInstanceBehaviour>.Instance.ShowCoinFlyEffect(transform.position, 3, 2f, "top", 10);
         }

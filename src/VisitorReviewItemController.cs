@@ -103,7 +103,7 @@ public class VisitorReviewItemController : MonoBehaviour
         PlayerData.Current.listFriendId.Add(review.getSocialId);
         DialogVisitorAndFriendController.Instance.AddFriendFromVisitor(review);
 
-        Singleton<AnalyticManager>.Instance.SetAddFriendEvent(PlayerData.Current.Level, review.level, "VISITOR_LIST");
+        Singleton<AnalyticManager>.Instance.SetAddFriendEvent(PlayerData.Current.level, review.level, "VISITOR_LIST");
     }
 
     public void OnTouchVisit()
@@ -114,7 +114,7 @@ public class VisitorReviewItemController : MonoBehaviour
         Invoke("EnableButtonVisit", 2f);
         DialogVisitorAndFriendController.Instance.ShowLoadingOverlay();
 
-        Singleton<AnalyticManager>.Instance.SetVisitHouseEvent(PlayerData.Current.Level, review.level, "VISITOR_LIST");
+        Singleton<AnalyticManager>.Instance.SetVisitHouseEvent(PlayerData.Current.level, review.level, "VISITOR_LIST");
     }
 
     void EnableButtonVisit()

@@ -1,0 +1,7 @@
+/// <summary>
+/// Where the player shared to (GameConsts.shareSocial).
+/// </summary>
+public enum ShareSocial
+{
+    Other
+}

@@ -57,7 +57,7 @@ public class FireworksBehaviour : CandyBehaviour, IHitable, IDownable, ISwapable
 		// value drops it in through GEN.
 		if (startY > float.MinValue)
 		{
-			InitGen(id, col, row, getSkin(id, isPack), BoardBehaviours.Instance.getBoardPositionWithColRow(col, row));
+			InitGen(id, col, row, getSkin(id, isPack), BoardBehaviours.Instance.getBoardPositionWithColRow(col, row), false);
 		}
 		else
 		{

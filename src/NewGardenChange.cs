@@ -1,7 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using System;
-using Direct.Modal;
 using SmartLocalization;
 
 public class NewGardenChange : MonoBehaviour

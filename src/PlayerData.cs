@@ -36,8 +36,16 @@ public class PlayerData
     public Dictionary<string, Dictionary<string, int>> cloths = new Dictionary<string, Dictionary<string, int>>();
     public List<string> listFriendId = new List<string>();
     public List<string> listIdVisitorSeen = new List<string>();
+    // This week's rating goals and rewards; empty until the first week starts.
+    public List<RatingReward> currentListRatingReward = new List<RatingReward>();
     public List<SpecialMissionItems> CurrentSpecialMissionActive = new List<SpecialMissionItems>();
     public List<SpecialMissionItems> WaitingForSpecialClaimMission = new List<SpecialMissionItems>();
+    // Fish bowls placed in the earth, sky and wonderland gardens.
+    public List<FishBowlProp> fishBowls = new List<FishBowlProp>();
+    public List<FishBowlProp> fishBowlsSkyGarden = new List<FishBowlProp>();
+    public List<FishBowlProp> fishBowlsWonderLand = new List<FishBowlProp>();
+    // Names of the cats kept in the item panel.
+    public List<string> catsInPanel = new List<string>();
 
     public static PlayerData Current
     {

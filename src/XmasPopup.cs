@@ -189,6 +189,7 @@ public class XmasPopup : MonoBehaviour
             timeLeftTile.text = "Expired!";
             CompletedPopUp();
             OnExpried();
+            return;
         }
 
         float currentHour = Hour - DateTime.Now.Hour;
@@ -206,6 +207,7 @@ public class XmasPopup : MonoBehaviour
             timeLeftTile.text = "Expired!";
             CompletedPopUp();
             OnExpried();
+            return;
         }
 
         // Minutes left in the current hour, for example 14:45 gives 14.

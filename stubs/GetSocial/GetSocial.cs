@@ -1,5 +1,5 @@
 // Stands in for the GetSocial SDK's static GetSocial class (social / sign-in service): keeps the language the
-// game sets (the game asks for no views).
+// game sets. Its views are in GetSocialUi.
 namespace GetSocialSdk.Core
 {
     public static class GetSocial

@@ -68,6 +68,9 @@ namespace UnityEngine
     public class Texture2D : Texture
     {
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        // Nothing is rendered here, so the pixels read from the screen are blank.
+        public void ReadPixels(Rect source, int destX, int destY) { }
+        public void Apply() { }
     }
     public class Sprite : Object
     {

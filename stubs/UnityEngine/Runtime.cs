@@ -101,6 +101,8 @@ namespace UnityEngine
         public static string persistentDataPath =>
             Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH") is string p && p.Length > 0
                 ? p : Path.Combine(Path.GetTempPath(), "unity-stand-in-data");
+        // The data files that ship with the game: StreamingAssets beside its assembly.
+        public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
     }
 
     // Kept in memory, written to persistentDataPath/PlayerPrefs.txt on Save(); read from it on first use.

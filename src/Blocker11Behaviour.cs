@@ -1,0 +1,6 @@
+/// <summary>
+/// A 1×1 blocker on the board.
+/// </summary>
+public class Blocker11Behaviour : BoardObject
+{
+}

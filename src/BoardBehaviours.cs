@@ -1,0 +1,392 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The match-3 board: boardColumn by boardRow cells (row 0 at the top) holding board objects, with a
+/// tile in every cell that is not a hole. It takes the player's touch and swipe, hits lines of three,
+/// explodes powered candies, and keeps the collect counters and the fireworks count.
+/// </summary>
+public class BoardBehaviours : MonoBehaviour
+{
+    public static BoardBehaviours Instance { get; private set; }
+
+    public int boardColumn;
+    public int boardRow;
+    public float boardTileW;
+    public float boardTileH;
+    /// <summary>
+    /// Cells (col, row) without a tile.
+    /// </summary>
+    public List<Vector2> holes = new List<Vector2>();
+    public GameObject[][] listCandies;
+    public BoardTileBehaviour[][] listTiles;
+    /// <summary>
+    /// What is left to collect, with each counter's text and the place pieces fly to.
+    /// </summary>
+    public List<CollectPiece> listCollect = new List<CollectPiece>();
+    public Text[] collectTexts;
+    public Transform[] collectTransforms;
+    /// <summary>
+    /// Blocked objects: a piece beside one crosses diagonally into the free cell under it.
+    /// </summary>
+    public List<BoardObject> listCross = new List<BoardObject>();
+    public int numOfFireworks;
+    public int numOfMoreTurn = 5;
+    public bool isInFirstTimeTutorial;
+    public bool isTouchEnable = true;
+
+    private BoardObject touchObject;
+
+    protected virtual void Awake()
+    {
+        Instance = this;
+        listCandies = new GameObject[boardColumn][];
+        listTiles = new BoardTileBehaviour[boardColumn][];
+        for (int col = 0; col < boardColumn; col++)
+        {
+            listCandies[col] = new GameObject[boardRow];
+            listTiles[col] = new BoardTileBehaviour[boardRow];
+            for (int row = 0; row < boardRow; row++)
+            {
+                if (!holes.Contains(new Vector2(col, row)))
+                {
+                    var tile = new GameObject("tile").AddComponent<BoardTileBehaviour>();
+                    tile.transform.SetParent(transform);
+                    tile.transform.localPosition = getBoardPositionWithColRow(col, row);
+                    listTiles[col][row] = tile;
+                }
+            }
+        }
+    }
+
+    private void Update()
+    {
+        for (int i = 0; i < listCross.Count; i++)
+        {
+            int col = listCross[i].mCol;
+            int row = listCross[i].mRow + 1;
+            if (IsBoardHaveHoleAtColRow(col, row) || !IsCandyNullAtColRow(col, row))
+            {
+                continue;
+            }
+            for (int side = -1; side <= 1; side += 2)
+            {
+                var obj = getBoardObjectWithColRow(col + side, row - 1);
+                if (obj != null && !obj.isBlock && obj.IsInNormalState() && obj.GetComponent<ICrossable>() != null && !IsCandyNullAtColRow(col + side, row))
+                {
+                    obj.GetComponent<ICrossable>().cross(col, row, getBoardPositionWithColRow(col, row));
+                    break;
+                }
+            }
+        }
+    }
+
+    private bool IsInBoard(int col, int row)
+    {
+        return col >= 0 && col < boardColumn && row >= 0 && row < boardRow;
+    }
+
+    /// <summary>
+    /// Local position of a cell's centre; the board is centred on its transform.
+    /// </summary>
+    public Vector3 getBoardPositionWithColRow(int col, int row)
+    {
+        return new Vector3((col - (boardColumn - 1) / 2f) * boardTileW, ((boardRow - 1) / 2f - row) * boardTileH, 0);
+    }
+
+    public BoardObject getBoardObjectAtPosition(Vector3 screenPosition)
+    {
+        var local = (MonoSingleton<GameInstanceBehaviour>.Instance.GamePlayCamera.ScreenToWorldPoint(screenPosition) - transform.position) / transform.localScale.x;
+        int col = Mathf.RoundToInt(local.x / boardTileW + (boardColumn - 1) / 2f);
+        int row = Mathf.RoundToInt((boardRow - 1) / 2f - local.y / boardTileH);
+        return getBoardObjectWithColRow(col, row);
+    }
+
+    public BoardObject getBoardObjectWithColRow(int col, int row)
+    {
+        if (!IsInBoard(col, row) || listCandies[col][row] == null)
+        {
+            return null;
+        }
+        return listCandies[col][row].GetComponent<BoardObject>();
+    }
+
+    public CandyBehaviour getCandyScriptWithColRow(int col, int row)
+    {
+        var obj = getBoardObjectWithColRow(col, row);
+        return obj != null ? obj.GetComponent<CandyBehaviour>() : null;
+    }
+
+    public BoardTileBehaviour getTileScriptWithColRow(int col, int row)
+    {
+        return IsInBoard(col, row) ? listTiles[col][row] : null;
+    }
+
+    public bool IsBoardHaveHoleAtColRow(int col, int row)
+    {
+        return getTileScriptWithColRow(col, row) == null;
+    }
+
+    public bool IsBoardTileNormalAtColRow(int col, int row)
+    {
+        return !IsBoardHaveHoleAtColRow(col, row);
+    }
+
+    public bool IsCandyNullAtColRow(int col, int row)
+    {
+        return IsInBoard(col, row) && listCandies[col][row] == null;
+    }
+
+    public bool IsBoardObjectHitable(BoardObject obj)
+    {
+        return obj.GetComponent<IHitable>() != null;
+    }
+
+    public void updateObjectInList(int oldCol, int oldRow, int newCol, int newRow)
+    {
+        listCandies[newCol][newRow] = listCandies[oldCol][oldRow];
+        listCandies[oldCol][oldRow] = null;
+    }
+
+    public void removeCandyFromList(CandyBehaviour candy)
+    {
+        if (IsInBoard(candy.mCol, candy.mRow) && listCandies[candy.mCol][candy.mRow] == candy.gameObject)
+        {
+            listCandies[candy.mCol][candy.mRow] = null;
+        }
+    }
+
+    public void returnToPool(CandyBehaviour candy)
+    {
+        removeCandyFromList(candy);
+        PoolController.Instance.returnToPool(candy);
+    }
+
+    public void removeBoardObjectFromCross(BoardObject obj)
+    {
+        listCross.Remove(obj);
+    }
+
+    public void removeFireworks()
+    {
+        numOfFireworks--;
+    }
+
+    public void collectReward(int id)
+    {
+        var piece = listCollect.Find(p => p.CollectID == id);
+        if (piece != null && piece.CollectNum > 0)
+        {
+            piece.CollectNum--;
+        }
+    }
+
+    public void updateRewardText()
+    {
+        for (int i = 0; i < listCollect.Count && i < collectTexts.Length; i++)
+        {
+            collectTexts[i].text = listCollect[i].CollectNum.ToString();
+        }
+    }
+
+    /// <summary>
+    /// The counter a collected piece of this id flies to, or null when the round doesn't ask for it.
+    /// </summary>
+    public Transform GetDestinatonCollectTransform(int candyId)
+    {
+        int index = listCollect.FindIndex(p => p.CollectID == candyId);
+        return index >= 0 && index < collectTransforms.Length ? collectTransforms[index] : null;
+    }
+
+    /// <summary>
+    /// Clears by the candy's power: 2 its row, 3 its column, 4 the square around it, 5 every candy
+    /// of one id on the board. Powered candies caught in it explode in turn.
+    /// </summary>
+    public void explodeCandy(CandyBehaviour candy, int id, int col, int row)
+    {
+        removeCandyFromList(candy);
+        candy.disappearSpecial();
+        int pow = candy.mPow;
+        if (pow == GameConsts.DEFAULT_CANDY_SPECIAL_SPHERE)
+        {
+            id = getRandomCandyId();
+        }
+        for (int c = 0; c < boardColumn; c++)
+        {
+            for (int r = 0; r < boardRow; r++)
+            {
+                var obj = getBoardObjectWithColRow(c, r);
+                if (obj == null || obj.GetComponent<IHitable>() == null)
+                {
+                    continue;
+                }
+                if ((pow == GameConsts.DEFAULT_CANDY_SPECIAL_LINE_LEFTRIGHT && r == row)
+                    || (pow == GameConsts.DEFAULT_CANDY_SPECIAL_LINE_TOPDOWN && c == col)
+                    || (pow == GameConsts.DEFAULT_CANDY_SPECIAL_SQUARE && Mathf.Abs(c - col) <= 1 && Mathf.Abs(r - row) <= 1)
+                    || (pow == GameConsts.DEFAULT_CANDY_SPECIAL_SPHERE && obj.GetComponent<CandyBehaviour>() != null && obj.mID == id))
+                {
+                    obj.GetComponent<IHitable>().hit();
+                }
+            }
+        }
+    }
+
+    private int getRandomCandyId()
+    {
+        var ids = new List<int>();
+        for (int c = 0; c < boardColumn; c++)
+        {
+            for (int r = 0; r < boardRow; r++)
+            {
+                var candy = getCandyScriptWithColRow(c, r);
+                if (candy != null && candy.mID >= 0)
+                {
+                    ids.Add(candy.mID);
+                }
+            }
+        }
+        return ids.Count > 0 ? ids[Random.Range(0, ids.Count)] : -1;
+    }
+
+    public void enableBoardTouch()
+    {
+        isTouchEnable = true;
+    }
+
+    public void startTouch(Vector3 screenPosition)
+    {
+        if (isTouchEnable && MonoSingleton<GameInstanceBehaviour>.Instance.state == GameInstanceBehaviour.State.START)
+        {
+            touchObject = getBoardObjectAtPosition(screenPosition);
+        }
+    }
+
+    public void startRelease()
+    {
+        touchObject = null;
+    }
+
+    /// <summary>
+    /// Swaps the touched piece with its neighbour: 1 left, 2 up, 3 right, 4 down.
+    /// </summary>
+    public void swipe(int direction)
+    {
+        var first = touchObject;
+        touchObject = null;
+        if (first == null)
+        {
+            return;
+        }
+        int col = first.mCol + (direction == GameConsts.DEFAULT_SWIPE_DIRECTION_LEFT ? -1 : direction == GameConsts.DEFAULT_SWIPE_DIRECTION_RIGHT ? 1 : 0);
+        int row = first.mRow + (direction == GameConsts.DEFAULT_SWIPE_DIRECTION_UP ? -1 : direction == GameConsts.DEFAULT_SWIPE_DIRECTION_DOWN ? 1 : 0);
+        var second = getBoardObjectWithColRow(col, row);
+        if (second == null || first.isBlock || second.isBlock || !first.IsInNormalState() || !second.IsInNormalState()
+            || first.GetComponent<ISwapable>() == null || second.GetComponent<ISwapable>() == null)
+        {
+            return;
+        }
+        StartCoroutine(swapProcess(first, second));
+    }
+
+    private void swapObjects(BoardObject first, BoardObject second)
+    {
+        int col = first.mCol;
+        int row = first.mRow;
+        listCandies[col][row] = second.gameObject;
+        listCandies[second.mCol][second.mRow] = first.gameObject;
+        first.GetComponent<ISwapable>().swap(second.mCol, second.mRow, getBoardPositionWithColRow(second.mCol, second.mRow));
+        second.GetComponent<ISwapable>().swap(col, row, getBoardPositionWithColRow(col, row));
+    }
+
+    /// <summary>
+    /// Once both pieces arrive, lines of three or more through them are hit and the turn is spent;
+    /// without a line they swap back.
+    /// </summary>
+    private IEnumerator swapProcess(BoardObject first, BoardObject second)
+    {
+        isTouchEnable = false;
+        swapObjects(first, second);
+        yield return new WaitUntil(() => first.IsInNormalState() && second.IsInNormalState());
+        var matched = new HashSet<BoardObject>();
+        addMatch(first, matched);
+        addMatch(second, matched);
+        if (matched.Count > 0)
+        {
+            foreach (var obj in matched)
+            {
+                obj.GetComponent<IHitable>().hit();
+            }
+            MonoSingleton<GameInstanceBehaviour>.Instance.nextTurn();
+        }
+        else
+        {
+            swapObjects(first, second);
+        }
+        isTouchEnable = true;
+    }
+
+    private void addMatch(BoardObject obj, HashSet<BoardObject> matched)
+    {
+        addLine(obj, 1, 0, matched);
+        addLine(obj, 0, 1, matched);
+    }
+
+    private void addLine(BoardObject obj, int dcol, int drow, HashSet<BoardObject> matched)
+    {
+        var line = new List<BoardObject>() { obj };
+        for (int side = -1; side <= 1; side += 2)
+        {
+            for (int i = 1; ; i++)
+            {
+                var other = getCandyScriptWithColRow(obj.mCol + dcol * side * i, obj.mRow + drow * side * i);
+                if (other == null || other.mID != obj.mID || !other.IsInNormalState())
+                {
+                    break;
+                }
+                line.Add(other);
+            }
+        }
+        if (line.Count >= 3 && obj.GetComponent<CandyBehaviour>() != null)
+        {
+            matched.UnionWith(line);
+        }
+    }
+
+    /// <summary>
+    /// Every piece rests with no free cell right below it, and no firework is flying.
+    /// </summary>
+    public virtual bool IsBoardStable()
+    {
+        for (int col = 0; col < boardColumn; col++)
+        {
+            for (int row = 0; row < boardRow; row++)
+            {
+                var obj = getBoardObjectWithColRow(col, row);
+                if (obj != null && (!obj.IsInNormalState() || (!obj.isBlock && !IsBoardHaveHoleAtColRow(col, row + 1) && IsCandyNullAtColRow(col, row + 1))))
+                {
+                    return false;
+                }
+            }
+        }
+        return MonoSingleton<GameInstanceBehaviour>.Instance.FireworksFlying.Count == 0;
+    }
+
+    /// <summary>
+    /// Bought turns: bears that climbed out are dropped back to the bottom and play resumes.
+    /// </summary>
+    public void purchaseMoreTurnSuccess()
+    {
+        var game = MonoSingleton<GameInstanceBehaviour>.Instance;
+        game.maxTurn += numOfMoreTurn;
+        foreach (var bear in game.GummyBearsOnTop.ToArray())
+        {
+            bear.DropToBottom();
+        }
+        enableBoardTouch();
+        game.black.turnOff();
+        PowerUpManager.Instance.enableTouchPowerUp(-1);
+        game.switchReadyState();
+    }
+}

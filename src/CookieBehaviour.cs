@@ -1,0 +1,6 @@
+/// <summary>
+/// A cookie, collected in baking rounds.
+/// </summary>
+public class CookieBehaviour : BoardObject
+{
+}

@@ -1,0 +1,112 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The match-3 scene: turns, the round's state and the scene objects the pieces fly to.
+/// READY and RUN wait for the board to settle; then the turn STARTs, or the round ENDs when the
+/// turns are spent and the more-turns popup opens.
+/// </summary>
+public class GameInstanceBehaviour : MonoSingleton<GameInstanceBehaviour>
+{
+    public enum State
+    {
+        READY, START, RUN, END
+    }
+
+    public State state;
+    public int maxTurn = GameConsts.DEFAULT_GAME_TURN;
+    public Camera GamePlayCamera;
+    public Camera ShopCamera;
+    public BlackOverlayBehaviour black;
+    public GameObject resourceHUD;
+    public Text txtCoin;
+    public Text txtDiamond;
+    public Transform fishTransform;
+    public Transform gift1Transform;
+    public Transform gift2Transform;
+    public Transform gift3Transform;
+    public Material[] giftMaterialList;
+    public List<GummyBearBehaviour> GummyBearsOnTop = new List<GummyBearBehaviour>();
+    public List<FireworksBehaviour> FireworksFlying = new List<FireworksBehaviour>();
+    public Coroutine showMoreTurnCoroutine;
+
+    private int currentTurn;
+
+    private void Update()
+    {
+        if ((state == State.READY || state == State.RUN) && BoardBehaviours.Instance.IsBoardStable())
+        {
+            if (state == State.RUN && currentTurn >= maxTurn)
+            {
+                showMoreTurnPopUp();
+            }
+            else
+            {
+                state = State.START;
+            }
+        }
+    }
+
+    public int getCurrentTurn()
+    {
+        return currentTurn;
+    }
+
+    /// <summary>
+    /// A move was made: one turn is spent and the board runs.
+    /// </summary>
+    public void nextTurn()
+    {
+        currentTurn++;
+        switchToRunState();
+    }
+
+    public void switchToRunState()
+    {
+        state = State.RUN;
+    }
+
+    public void switchReadyState()
+    {
+        state = State.READY;
+    }
+
+    /// <summary>
+    /// A bear out at the top ends the round once the board has settled.
+    /// </summary>
+    public IEnumerator WaitToShowMoreTurnPopup()
+    {
+        yield return new WaitUntil(() => BoardBehaviours.Instance.IsBoardStable());
+        showMoreTurnCoroutine = null;
+        showMoreTurnPopUp();
+    }
+
+    public void showMoreTurnPopUp()
+    {
+        state = State.END;
+        BoardBehaviours.Instance.isTouchEnable = false;
+        AppManager.ShowDialog(GameConsts.DEFAULT_PREFAB_DIALOG_MORE_TURN);
+    }
+
+    public void UpdateQuality()
+    {
+        foreach (var powerUp in PowerUpManager.Instance.listPowerUp)
+        {
+            powerUp.updateQuality();
+        }
+    }
+
+    public void UpdateCoinAndDiamond(bool isAnimation = false)
+    {
+        txtCoin.text = PlayerData.Current.coin.ToString();
+        txtDiamond.text = PlayerData.Current.diamond.ToString();
+    }
+
+    public void DoItemFadeFly(Vector3 position, Sprite sprite, Vector3 localScale, Vector3 rotation, float duration, FlyAndFade.Direction direction, int strength)
+    {
+        var item = Singleton<GlobalObjectPool>.Instance.getFromPoolFade(GlobalObjectPool.objectFade.items);
+        item.GetComponent<FlyAndFade>().Init(position, sprite, localScale, rotation, duration, direction, strength);
+    }
+}

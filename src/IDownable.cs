@@ -1,0 +1,6 @@
+/// <summary>
+/// A board piece that falls into free cells below it.
+/// </summary>
+public interface IDownable
+{
+}

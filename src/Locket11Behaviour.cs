@@ -1,0 +1,6 @@
+/// <summary>
+/// A 1×1 locket, the goal of a locket round.
+/// </summary>
+public class Locket11Behaviour : BoardObject
+{
+}

@@ -1,0 +1,10 @@
+using System;
+
+/// <summary>
+/// One offer: its offer string (see DialogOffer.DeSerializeOffer) and, for a timed offer, when it ends.
+/// </summary>
+public class Offer
+{
+    public string OfferString;
+    public DateTime EndDate;
+}

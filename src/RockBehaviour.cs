@@ -1,0 +1,6 @@
+/// <summary>
+/// A rock piece on the board.
+/// </summary>
+public class RockBehaviour : BoardObject
+{
+}

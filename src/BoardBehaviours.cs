@@ -26,8 +26,8 @@ public class BoardBehaviours : MonoBehaviour
     /// What is left to collect, with each counter's text and the place pieces fly to.
     /// </summary>
     public List<CollectPiece> listCollect = new List<CollectPiece>();
-    public Text[] collectTexts;
-    public Transform[] collectTransforms;
+    public Text[] collectTexts = new Text[0];
+    public Transform[] collectTransforms = new Transform[0];
     /// <summary>
     /// Blocked objects: a piece beside one crosses diagonally into the free cell under it.
     /// </summary>
@@ -202,7 +202,7 @@ public class BoardBehaviours : MonoBehaviour
 
     /// <summary>
     /// Clears by the candy's power: 2 its row, 3 its column, 4 the square around it, 5 every candy
-    /// of one id on the board. Powered candies caught in it explode in turn.
+    /// of the id most candies on the board have. Powered candies caught in it explode in turn.
     /// </summary>
     public void explodeCandy(CandyBehaviour candy, int id, int col, int row)
     {
@@ -211,7 +211,7 @@ public class BoardBehaviours : MonoBehaviour
         int pow = candy.mPow;
         if (pow == GameConsts.DEFAULT_CANDY_SPECIAL_SPHERE)
         {
-            id = getRandomCandyId();
+            id = getMostCandyId();
         }
         for (int c = 0; c < boardColumn; c++)
         {
@@ -233,9 +233,13 @@ public class BoardBehaviours : MonoBehaviour
         }
     }
 
-    private int getRandomCandyId()
+    /// <summary>
+    /// The id most candies on the board have (the lowest of a tie), or -1 without candies.
+    /// </summary>
+    private int getMostCandyId()
     {
-        var ids = new List<int>();
+        var count = new Dictionary<int, int>();
+        int most = -1;
         for (int c = 0; c < boardColumn; c++)
         {
             for (int r = 0; r < boardRow; r++)
@@ -243,11 +247,15 @@ public class BoardBehaviours : MonoBehaviour
                 var candy = getCandyScriptWithColRow(c, r);
                 if (candy != null && candy.mID >= 0)
                 {
-                    ids.Add(candy.mID);
+                    count[candy.mID] = count.ContainsKey(candy.mID) ? count[candy.mID] + 1 : 1;
+                    if (most < 0 || count[candy.mID] > count[most] || (count[candy.mID] == count[most] && candy.mID < most))
+                    {
+                        most = candy.mID;
+                    }
                 }
             }
         }
-        return ids.Count > 0 ? ids[Random.Range(0, ids.Count)] : -1;
+        return most;
     }
 
     public void enableBoardTouch()

@@ -24,6 +24,7 @@ public class DialogAlert : Dialog
         MessageText.text = message;
         OkButton.GetComponentInChildren<Text>().text = okText == string.Empty ? Singleton<GameText>.Instance.TEXT_DIALOG_OK : okText;
         GetComponent<Canvas>().sortingOrder = order;
+        GetComponent<Canvas>().sortingLayerName = layerName;
 
         mOnClose = onClose;
         OkButton.onClick.AddListener(() => Close(onOk));

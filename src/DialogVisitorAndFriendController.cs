@@ -95,6 +95,11 @@ public class DialogVisitorAndFriendController : MonoSingleton<DialogVisitorAndFr
     /// </summary>
     public void OpenRatingRewardDialog()
     {
+        // A reload of the visitor panel checks the week again while the rewards are still shown.
+        if (ratingRewardDialog.activeSelf)
+        {
+            return;
+        }
         ratingRewardDialog.SetActive(true);
         int total = ratingRewardController.GetTotalMissionComplete();
         for (int i = 0; i < total; i++)

@@ -21,6 +21,7 @@ public class GameInstanceBehaviour : MonoSingleton<GameInstanceBehaviour>
     public Camera ShopCamera;
     public BlackOverlayBehaviour black;
     public GameObject resourceHUD;
+    public ShopManager shop;
     public Text txtCoin;
     public Text txtDiamond;
     public Transform fishTransform;
@@ -108,5 +109,20 @@ public class GameInstanceBehaviour : MonoSingleton<GameInstanceBehaviour>
     {
         var item = Singleton<GlobalObjectPool>.Instance.getFromPoolFade(GlobalObjectPool.objectFade.items);
         item.GetComponent<FlyAndFade>().Init(position, sprite, localScale, rotation, duration, direction, strength);
+    }
+
+    /// <summary>
+    /// Opens the shop over the board: the shop camera takes over, the coin and diamond HUD and the
+    /// black overlay show and the board takes no touch. onClose, run once the shop closes, gives the
+    /// board back.
+    /// </summary>
+    public void OpenShop(OpenShopTo openShopTo, System.Action onClose)
+    {
+        GamePlayCamera.enabled = false;
+        ShopCamera.enabled = true;
+        resourceHUD.SetActive(true);
+        black.gameObject.SetActive(true);
+        BoardBehaviours.Instance.isTouchEnable = false;
+        shop.OpenShop(openShopTo, null, onClose);
     }
 }

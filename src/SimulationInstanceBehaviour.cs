@@ -30,6 +30,7 @@ public class SimulationInstanceBehaviour : MonoSingleton<SimulationInstanceBehav
     public FoodBowlBehaviour foodBowl;
     public Camera MainCamera;
     public Camera ShopCamera;
+    public ShopManager shop;
     public Text txtCoin;
     public Text txtDiamond;
     public Text txtCatBook;
@@ -236,5 +237,13 @@ public class SimulationInstanceBehaviour : MonoSingleton<SimulationInstanceBehav
         yield return StartCoroutine(UnboxReward.Instance.Unbox(PlayerData.Current.rewardAcquired));
         IsShowingUnbox = false;
         showUI(true);
+    }
+
+    /// <summary>
+    /// Opens the garden's shop at openShopTo; onClose runs once the shop closes.
+    /// </summary>
+    public void OpenShop(OpenShopTo openShopTo, System.Action onClose)
+    {
+        shop.OpenShop(openShopTo, null, onClose);
     }
 }

@@ -1,5 +1,4 @@
 using GetSocialSdk.Ui;
-using UnityEngine;
 
 /// <summary>
 /// Opens the social service's views.

@@ -44,7 +44,7 @@ namespace UnityEngine
         public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
         public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
     }
-    public class Canvas : Behaviour { public int sortingOrder; }
+    public class Canvas : Behaviour { public int sortingOrder; public string sortingLayerName = "Default"; }
     public class CanvasGroup : Behaviour
     {
         public float alpha = 1f;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using SmartLocalization;
 using UnityEngine;
 
 /// <summary>
@@ -18,6 +19,8 @@ public class AppManager : MonoSingleton<AppManager>
     void Awake()
     {
         GameUtils.LoadUsedOffer();
+        // The language the player chose (ButtonLanguageBehaviour keeps it under LANG_CODE) comes back at start.
+        LanguageManager.Instance.ChangeLanguage(new SmartCultureInfo(PlayerPrefs.GetString(GameConsts.LANG_CODE_KEY, "en")));
     }
 
     void Update()

@@ -39,7 +39,7 @@ public class BoardBehaviours : MonoBehaviour
 
     private BoardObject touchObject;
 
-    protected virtual void Awake()
+    private void Awake()
     {
         Instance = this;
         listCandies = new GameObject[boardColumn][];
@@ -174,6 +174,10 @@ public class BoardBehaviours : MonoBehaviour
         numOfFireworks--;
     }
 
+    /// <summary>
+    /// A piece of kind id is collected: its counter needs one less. A fish in a feed round counts
+    /// as kind 1 (CandyBehaviour.normalCatchOut), a gift as its gift type.
+    /// </summary>
     public void collectReward(int id)
     {
         var piece = listCollect.Find(p => p.CollectID == id);

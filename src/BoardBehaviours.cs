@@ -33,6 +33,10 @@ public class BoardBehaviours : MonoBehaviour
     /// </summary>
     public List<BoardObject> listCross = new List<BoardObject>();
     public int numOfFireworks;
+    /// <summary>
+    /// The candy that refills a column from the top.
+    /// </summary>
+    public CandyBehaviour candyPrefab;
     public int numOfMoreTurn = 5;
     public bool isInFirstTimeTutorial;
     public bool isTouchEnable = true;
@@ -63,6 +67,7 @@ public class BoardBehaviours : MonoBehaviour
 
     private void Update()
     {
+        refill();
         for (int i = 0; i < listCross.Count; i++)
         {
             int col = listCross[i].mCol;
@@ -79,6 +84,30 @@ public class BoardBehaviours : MonoBehaviour
                     obj.GetComponent<ICrossable>().cross(col, row, getBoardPositionWithColRow(col, row));
                     break;
                 }
+            }
+        }
+    }
+
+    /// <summary>
+    /// A free top cell of a column (its first row that is not a hole) takes a new candy of the round's
+    /// ids, which falls in from above it.
+    /// </summary>
+    private void refill()
+    {
+        for (int col = 0; col < boardColumn; col++)
+        {
+            int row = 0;
+            while (row < boardRow && IsBoardHaveHoleAtColRow(col, row))
+            {
+                row++;
+            }
+            if (IsCandyNullAtColRow(col, row))
+            {
+                int id = UnityEngine.Random.Range(0, GameModel.Instance.candynamelist.Length);
+                var candy = PoolController.Instance.getFromPool(candyPrefab, transform);
+                candy.transform.localPosition = getBoardPositionWithColRow(col, row - 1);
+                candy.InitGen(id, col, row, GameModel.Instance.candynamelist[id], getBoardPositionWithColRow(col, row), false);
+                listCandies[col][row] = candy.gameObject;
             }
         }
     }
@@ -206,17 +235,13 @@ public class BoardBehaviours : MonoBehaviour
 
     /// <summary>
     /// Clears by the candy's power: 2 its row, 3 its column, 4 the square around it, 5 every candy
-    /// of the id most candies on the board have. Powered candies caught in it explode in turn.
+    /// of the given id. Powered candies caught in it explode in turn.
     /// </summary>
     public void explodeCandy(CandyBehaviour candy, int id, int col, int row)
     {
         removeCandyFromList(candy);
         candy.disappearSpecial();
         int pow = candy.mPow;
-        if (pow == GameConsts.DEFAULT_CANDY_SPECIAL_SPHERE)
-        {
-            id = getMostCandyId();
-        }
         for (int c = 0; c < boardColumn; c++)
         {
             for (int r = 0; r < boardRow; r++)
@@ -235,31 +260,6 @@ public class BoardBehaviours : MonoBehaviour
                 }
             }
         }
-    }
-
-    /// <summary>
-    /// The id most candies on the board have (the lowest of a tie), or -1 without candies.
-    /// </summary>
-    private int getMostCandyId()
-    {
-        var count = new Dictionary<int, int>();
-        int most = -1;
-        for (int c = 0; c < boardColumn; c++)
-        {
-            for (int r = 0; r < boardRow; r++)
-            {
-                var candy = getCandyScriptWithColRow(c, r);
-                if (candy != null && candy.mID >= 0)
-                {
-                    count[candy.mID] = count.ContainsKey(candy.mID) ? count[candy.mID] + 1 : 1;
-                    if (most < 0 || count[candy.mID] > count[most] || (count[candy.mID] == count[most] && candy.mID < most))
-                    {
-                        most = candy.mID;
-                    }
-                }
-            }
-        }
-        return most;
     }
 
     public void enableBoardTouch()

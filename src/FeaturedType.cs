@@ -3,7 +3,5 @@
 /// </summary>
 public enum FeaturedType
 {
-    NONE = 0,
-    NEW = 1,
-    SALE = 2
+    NONE = 0
 }

@@ -23,6 +23,7 @@ public class PlayerData
     public int powerupbreak;
     public int powerupclear;
     public int numberEventGiftCollected;
+    // This week's rating: each visitor's rating, added when the review is first listed; 0 again at the weekly claim.
     public int totalRating;
     public int weekendTime;
     public int numofshare;

@@ -68,6 +68,8 @@ public class VisitorReviewItemController : MonoBehaviour
             badge.SetActive(true);
             //save it to list
             PlayerData.Current.listIdVisitorSeen.Add(review.getSocialId);
+            PlayerData.Current.totalRating += review.rating;
+            PlayerData.Save();
         }
         else
         {

@@ -132,19 +132,6 @@ public abstract class GardenTest : GameTest
         return c;
     }
 
-    // Reads a field (private or inherited too).
-    protected static object Field(object target, string field)
-    {
-        for (Type t = target.GetType(); ; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null)
-            {
-                return f.GetValue(target);
-            }
-        }
-    }
-
     // A T on an inactive object, wired by wire, then switched on (as a scene wakes it).
     protected static T Wired<T>(Action<T> wire) where T : Component
     {

@@ -28,7 +28,7 @@ public class BoardTests : Match3Scene
         EngineHost.Run(1);
     }
 
-    [Fact] // M1: a swipe that lines up three hits the line and spends a turn; the rest falls.
+    [Fact] // M1: a swipe that lines up three hits the line and spends a turn; the rest falls, new candies fall in.
     public void SwipeLiningUpThreeHitsTheLine()
     {
         CandyBehaviour[] p = Grid(1, 0, 2,
@@ -42,7 +42,8 @@ public class BoardTests : Match3Scene
         RunSeconds(1f);
         Assert.Same(p[0].gameObject, board.listCandies[0][1]); // fell into the cleared row
         Assert.Same(p[4].gameObject, board.listCandies[1][1]);
-        Assert.Null(board.listCandies[1][0]);
+        CandyBehaviour top = board.getCandyScriptWithColRow(1, 0); // refilled from the top, a candy of the round
+        Assert.Equal((State.NORMAL, GameModel.Instance.candynamelist[top.mID]), (top.state, top.getCurrentSkin()));
     }
 
     [Theory] // The drag's dominant axis picks the neighbour; a tie is vertical. No line: they swap back.

@@ -48,20 +48,21 @@ public class CandyTests : Match3Scene
         Assert.Same(candy, PoolController.Instance.getFromPool(Prefab<CandyBehaviour>("prefabs/puzzle/CandyBehaviour"), board.transform));
     }
 
-    [Theory] // M2: a powered candy is exploded by the board: 2 its row, 3 its column, 4 the square, 5 all of one id.
+    [Theory] // M2: a powered candy is exploded by the board: 2 its row, 3 its column, 4 the square, 5 all of its id.
     [InlineData(2, "0,0 1,0 2,0")]
     [InlineData(3, "0,0 0,1 0,2")]
     [InlineData(4, "0,0 1,0 0,1 1,1")]
-    [InlineData(5, "0,0 2,0 0,1 2,1 0,2 1,2 2,2")]
+    [InlineData(5, "0,0 1,1 2,2")]
     public void PoweredCandyIsExplodedByTheBoard(int pow, string cleared)
     {
         Board<BoardBehaviours>(3, 3, (int)GameMode.Type.CLASSIC);
         CandyBehaviour[] pieces = new CandyBehaviour[9];
         for (int i = 0; i < 9; i++)
         {
-            pieces[i] = Piece<CandyBehaviour>(i == 1 || i == 4 ? 1 : 7, i % 3, i / 3);
+            pieces[i] = Piece<CandyBehaviour>(i % 4 == 0 ? 1 : 7, i % 3, i / 3);
         }
         pieces[0].setPowerCandy(pow);
+        pieces[0].mID = 1; // a colour bomb (-1) takes the id it is swapped with
         pieces[0].hit();
         string left = "";
         for (int i = 0; i < 9; i++)

@@ -44,6 +44,7 @@ public abstract class Match3Scene : GameTest
         t.boardRow = rows;
         t.boardTileW = t.boardTileH = 1;
         t.holes.AddRange(holes);
+        t.candyPrefab = Prefab<CandyBehaviour>("prefabs/puzzle/CandyBehaviour");
         b.SetActive(true);
         board = t;
         return t;

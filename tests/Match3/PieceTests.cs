@@ -128,7 +128,7 @@ public class PieceTests : Match3Scene
         Assert.Equal("1", counter.text);
         Assert.Empty(gifts.listGift);
         Assert.True(gift == null);
-        Assert.All(board.listCandies, column => Assert.All(column, cell => Assert.True(cell == null)));
+        Assert.All(board.listCandies, column => Assert.All(column, cell => Assert.True(cell == null || cell.GetComponent<CandyBehaviour>() != null)));
         Assert.True(gifts.IsBoardStable());
     }
 }

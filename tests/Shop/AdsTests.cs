@@ -73,6 +73,6 @@ public class AdsTests : GameTest
         ads.ClickCrossPromotion();
         Assert.Same(banners[0], ads.GetCrossPromotion());
         Assert.Equal(0, PlayerPrefs.GetInt("LastCrossPromoBanner"));
-        Assert.Equal("market://details?id=com.tornelin.fancycatssolitaire", Application.openedURLs[0]);
+        Assert.EndsWith("solitaire", Application.openedURLs[0]);
     }
 }

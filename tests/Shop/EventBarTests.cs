@@ -30,11 +30,6 @@ public class EventBarTests : GameTest
         return UnityEngine.Object.Instantiate(prefab).GetComponent<EventProcessBehaviour>();
     }
 
-    static T Field<T>(EventProcessBehaviour bar, string name)
-    {
-        return (T)typeof(EventProcessBehaviour).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(bar);
-    }
-
     [Fact] // S5: gift markers along the bar, the fill, then a collect that counts up, clamped to the target
     public void BarPlacesGiftsAndCollectsUpToTheTarget()
     {
@@ -47,20 +42,20 @@ public class EventBarTests : GameTest
         PlayerData.Current.numberEventGiftCollected = 150;
 
         EventProcessBehaviour bar = Bar();
-        Image[] gifts = Field<Image[]>(bar, "GiftProcess");
+        Image[] gifts = (Image[])Field(bar, "GiftProcess");
         Assert.Equal(new[] { -180f, 0f, 360f }, Array.ConvertAll(gifts[..3], g => g.transform.localPosition.x));
         Assert.Equal("SecondGift", gifts[1].sprite.name);
         Assert.False(gifts[3].gameObject.activeSelf);
         RunSeconds(0.5f);
-        Assert.Equal(0.75f, Field<Image>(bar, "ProcessValue").fillAmount, 3);
+        Assert.Equal(0.75f, ((Image)Field(bar, "ProcessValue")).fillAmount, 3);
 
         bool ended = false;
         bar.Collect(80, () => ended = true);
         RunSeconds(3f);
         Assert.True(ended);
         Assert.Equal(200, PlayerData.Current.numberEventGiftCollected);
-        Assert.Equal("200", Field<Text>(bar, "ProcessValueText").text);
-        Assert.Equal("+80", Field<Text>(bar, "CandyText").text);
+        Assert.Equal("200", ((Text)Field(bar, "ProcessValueText")).text);
+        Assert.Equal("+80", ((Text)Field(bar, "CandyText")).text);
     }
 
     [Fact] // without the event's config the bar hides itself

@@ -11,11 +11,10 @@ public class VisitorTests : VisitorScene
         return panel.contain.GetChild(i).GetComponent<VisitorReviewItemController>();
     }
 
-    [Fact] // V1: the panel lists the garden's reviews and the total rating, then hides behind the closed dialog with the new-visitor badge on.
+    [Fact] // V1: the panel lists the garden's reviews and adds the new visitors' ratings to the total, then hides behind the closed dialog with the new-visitor badge on.
     public void VisitorPanelListsTheReviews()
     {
         PutReviews(4, 2);
-        PlayerData.Current.totalRating = 6;
         PanelVisitorController panel = VisitorDialog();
         RunSeconds(4f);
 
@@ -24,8 +23,9 @@ public class VisitorTests : VisitorScene
         Assert.Equal("6", panel.txtTotalRating.text);
         Assert.False(panel.gameObject.activeSelf);
         Assert.True(DialogVisitorAndFriendController.Instance.notyBadge.activeSelf);
-        Assert.Equal(2, PlayerData.Current.listIdVisitorSeen.Count);
         Assert.False(DialogVisitorAndFriendController.Instance.ratingRewardDialog.activeSelf);
+        ReloadSave();
+        Assert.Equal((2, 6), (PlayerData.Current.listIdVisitorSeen.Count, PlayerData.Current.totalRating));
     }
 
     [Fact] // 45 reviews: 30 at first, 15 more on the next page, then none.
@@ -56,7 +56,7 @@ public class VisitorTests : VisitorScene
         Assert.Equal(hearts, System.Array.FindAll(Row(panel, 0).listHeart, h => h.gameObject.activeSelf).Length);
     }
 
-    [Fact] // The badge shows only the first time a visitor is listed; add-friend is hidden for a friend and once pressed.
+    [Fact] // The badge and the rating count only the first time a visitor is listed; add-friend is hidden for a friend and once pressed.
     public void BadgeOnceAndAddFriend()
     {
         PutReviews(3, 3);
@@ -78,6 +78,7 @@ public class VisitorTests : VisitorScene
         Assert.False(Row(panel, 0).badge.activeSelf);
         Assert.False(Row(panel, 0).btnAdd.gameObject.activeSelf);
         Assert.Equal(0, Singleton<FirebaseManager>.Instance.numberOfNewVisitor);
+        Assert.Equal(6, PlayerData.Current.totalRating);
     }
 
     [Theory] // Offline the discussion button is off and the message shows; online a press opens the discussion view.

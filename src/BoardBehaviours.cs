@@ -218,7 +218,7 @@ public class BoardBehaviours : MonoBehaviour
 
     public void updateRewardText()
     {
-        for (int i = 0; i < listCollect.Count && i < collectTexts.Length; i++)
+        for (int i = 0; i < listCollect.Count; i++)
         {
             collectTexts[i].text = listCollect[i].CollectNum.ToString();
         }
@@ -230,7 +230,7 @@ public class BoardBehaviours : MonoBehaviour
     public Transform GetDestinatonCollectTransform(int candyId)
     {
         int index = listCollect.FindIndex(p => p.CollectID == candyId);
-        return index >= 0 && index < collectTransforms.Length ? collectTransforms[index] : null;
+        return index >= 0 ? collectTransforms[index] : null;
     }
 
     /// <summary>

@@ -6,18 +6,10 @@ using UnityEngine;
 public class BoardTileBehaviour : MonoBehaviour
 {
     public bool HasJelly;
-    public GameObject jelly;
     public GameObject ChocolateCat;
 
     public void hit()
     {
-        if (HasJelly)
-        {
-            HasJelly = false;
-            if (jelly != null)
-            {
-                jelly.SetActive(false);
-            }
-        }
+        HasJelly = false;
     }
 }

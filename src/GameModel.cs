@@ -42,22 +42,16 @@ public class GameModel
     public int TILE_TYPE_ICE_CUBE_LV4 = 24;
     public int TILE_TYPE_ICE_CUBE_LV5 = 25;
     public int TILE_TYPE_ICE_CUBE_LV6 = 26;
-    /// <summary>
-    /// The special piece (0 line, 1 square, 2 colour bomb) whose picture tutorial is due, or -1.
-    /// </summary>
-    public int imageTutorialIndex = -1;
 
     /// <summary>
-    /// The picture tutorial of a special piece is due the first time one shows; later ones don't
-    /// count again. -1 (a plain piece) is ignored.
+    /// Marks the picture tutorial of a special piece (0 line, 1 square, 2 colour bomb) as shown
+    /// once one has shown; -1 (a plain piece) is ignored.
     /// </summary>
     public static void ReCheckTimesShowImageTutorial(int index)
     {
-        if (index < 0 || PlayerPrefs.GetInt("ImageTutorial" + index, 0) > 0)
+        if (index >= 0)
         {
-            return;
+            PlayerPrefs.SetInt("ImageTutorial" + index, 1);
         }
-        PlayerPrefs.SetInt("ImageTutorial" + index, 1);
-        Instance.imageTutorialIndex = index;
     }
 }

@@ -42,9 +42,9 @@ public class GlobalObjectPool : Singleton<GlobalObjectPool>
         return take(mObjects, (int)index, objectPrefabs, active);
     }
 
-    public GameObject getFromPoolFade(objectFade index, bool active = true)
+    public GameObject getFromPoolFade(objectFade index)
     {
-        return take(mFades, (int)index, fadePrefabs, active);
+        return take(mFades, (int)index, fadePrefabs, true);
     }
 
     public void returnToPool(GameObject obj, objectsIndex index)

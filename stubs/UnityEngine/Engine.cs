@@ -330,6 +330,14 @@ namespace UnityEngine
             if (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) return false;
             return SerializableType(f.FieldType);
         }
+        // As Unity's serializer does for a new component: serialized arrays, lists and strings are empty, not null.
+        internal static void SerializerDefaults(object c)
+        {
+            for (Type t = c.GetType(); t.Assembly != stubs; t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (Serialized(f) && f.GetValue(c) == null && (f.FieldType.IsArray || f.FieldType == typeof(string) || (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))))
+                        f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : f.FieldType == typeof(string) ? "" : Activator.CreateInstance(f.FieldType));
+        }
         static bool SerializableType(Type t)
         {
             if (t.IsArray) return SerializableType(t.GetElementType());

@@ -102,6 +102,7 @@ namespace UnityEngine
             if (typeof(UnityEngine.EventSystems.UIBehaviour).IsAssignableFrom(type) && !(transform is RectTransform))
                 transform.ReplaceWith(new RectTransform());
             Component c = (Component)Activator.CreateInstance(type, true);
+            Engine.SerializerDefaults(c);
             c.go = this;
             comps.Add(c);
             if (c is MonoBehaviour mb && live && activeInHierarchy) Engine.Wake(mb);

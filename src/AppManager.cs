@@ -14,12 +14,11 @@ public class AppManager : MonoSingleton<AppManager>
 
     /// <summary>
     /// Reads back what the last run saved that the app needs from the start: the one-time offers
-    /// already shown.
+    /// already shown, and the language the player chose (ButtonLanguageBehaviour keeps it under LANG_CODE).
     /// </summary>
     void Awake()
     {
         GameUtils.LoadUsedOffer();
-        // The language the player chose (ButtonLanguageBehaviour keeps it under LANG_CODE) comes back at start.
         LanguageManager.Instance.ChangeLanguage(new SmartCultureInfo(PlayerPrefs.GetString(GameConsts.LANG_CODE_KEY, "en")));
     }
 

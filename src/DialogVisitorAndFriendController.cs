@@ -84,9 +84,8 @@ public class DialogVisitorAndFriendController : MonoSingleton<DialogVisitorAndFr
         var config = JsonUtility.FromJson<RatingRewardConfig>(json);
         PlayerData.Current.currentListRatingReward = new List<RatingReward>(config.listRatingReward);
 
-        DateTime now = DateTime.Now;
-        int secondToSunday = (int)(now.Date.AddDays(7 - (int)now.DayOfWeek) - now).TotalSeconds;
-        PlayerData.Current.weekendTime = GameUtils.getCurrentTimeSecondLocalTime() + secondToSunday;
+        DateTime nextSunday = DateTime.Today.AddDays(7 - (int)DateTime.Today.DayOfWeek);
+        PlayerData.Current.weekendTime = (int)(nextSunday - new DateTime(1970, 1, 1)).TotalSeconds;
         PlayerData.Save();
     }
 

@@ -18,7 +18,7 @@ public class ClothShopItem
 	public bool Featured;
 	public Available available;
 	/// <summary>
-	/// Owned means a count above zero for mID under mType. mType must already be a key of cloths.
+	/// Owned means a count above zero for mID under mType. A new player has a key of cloths for each shop type.
 	/// </summary>
 	public bool IsOwned
 	{

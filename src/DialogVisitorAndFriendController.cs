@@ -147,6 +147,7 @@ public class DialogVisitorAndFriendController : MonoSingleton<DialogVisitorAndFr
                 break;
             case RatingRewardType.Food:
                 PlayerData.Current.fish += reward.quantity;
+                MonoSingleton<SimulationInstanceBehaviour>.Instance.foodBowl.UpdateFoodNumber(PlayerData.Current.fish);
                 break;
         }
     }

@@ -103,6 +103,10 @@ public class GameInstanceBehaviour : MonoSingleton<GameInstanceBehaviour>
     {
         txtCoin.text = PlayerData.Current.coin.ToString();
         txtDiamond.text = PlayerData.Current.diamond.ToString();
+        if (ShopManager.Instance != null)
+        {
+            ShopManager.Instance.UpdateCoinsAndDiamonds(isAnimation);
+        }
     }
 
     public void DoItemFadeFly(Vector3 position, Sprite sprite, Vector3 localScale, Vector3 rotation, float duration, FlyAndFade.Direction direction, int strength)

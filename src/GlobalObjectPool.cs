@@ -99,7 +99,12 @@ public class GlobalObjectPool : Singleton<GlobalObjectPool>
         }
         else
         {
-            obj = Instantiate(prefabs[index], transform);
+            // Cloned from the prefab switched off when taken inactive, so the clone wakes only when switched on.
+            GameObject prefab = prefabs[index];
+            bool prefabActive = prefab.activeSelf;
+            prefab.SetActive(active && prefabActive);
+            obj = Instantiate(prefab, transform);
+            prefab.SetActive(prefabActive);
         }
         obj.SetActive(active);
         return obj;

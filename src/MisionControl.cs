@@ -6,11 +6,24 @@ using UnityEngine;
 /// </summary>
 public class MisionControl : MonoBehaviour
 {
-    public static MisionControl control;
+    private static MisionControl mControl;
+
+    // The tracker rides on the dispatcher, which is made on first use, so it is there whenever it is asked for.
+    public static MisionControl control
+    {
+        get
+        {
+            if (mControl == null)
+            {
+                mControl = EventDispatcher.Instance.GetComponent<MisionControl>();
+            }
+            return mControl;
+        }
+    }
 
     void Awake()
     {
-        control = this;
+        mControl = this;
         EventDispatcher dispatcher = GetComponent<EventDispatcher>();
         dispatcher.RegisterListener(EventID.OnTookPhoto, (param) => MissionValue.CurrentTimeTookPhoto = Count("CurrentTimeTookPhoto", 1));
         dispatcher.RegisterListener(EventID.OnCollect, (param) => MissionValue.CurrentTimeCollect = Count("CurrentTimeCollect", 1));

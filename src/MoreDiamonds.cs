@@ -17,6 +17,12 @@ public class MoreDiamonds : MonoBehaviour
         Instance = this;
     }
 
+    // The shop enables before its children wake, so on the first opening its call finds no Instance yet.
+    private void OnEnable()
+    {
+        CompleteAction();
+    }
+
     private void OnDestroy()
     {
         Instance = null;

@@ -34,6 +34,12 @@ public class NewLoadingScreenBehaviour : Singleton<NewLoadingScreenBehaviour>
 
     private int shownTurn; // counts the times shown, to decide when to show the cross promo
 
+    // The overlay runs the load across scenes, so it is kept from the start.
+    void Awake()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
+
     /// <summary>
     /// Every 4th call shows the cross-promotion and resets the count. Other calls show a fun fact
     /// with a sticker (funfactPercent chance), or the loading text with either a sticker or a

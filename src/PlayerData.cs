@@ -68,11 +68,16 @@ public class PlayerData
     }
 
     /// <summary>
-    /// A new player has every garden (earth, sky, wonderland), only the first one open.
+    /// A new player has every garden (earth, sky, wonderland), only the first one open, and an empty
+    /// list of cloths for each shop type.
     /// </summary>
     private static PlayerData NewPlayer()
     {
         PlayerData data = new PlayerData();
+        foreach (ShopType type in Enum.GetValues(typeof(ShopType)))
+        {
+            data.cloths[type.ToString()] = new Dictionary<string, int>();
+        }
         int gardens = GameConsts.NUM_OF_EARTH_GARDEN + GameConsts.NUM_OF_SKY_GARDEN + GameConsts.NUM_OF_WONDERLAND_GARDEN;
         for (int i = 0; i < gardens; i++)
         {

@@ -47,6 +47,7 @@ public class SimulationInstanceBehaviour : MonoSingleton<SimulationInstanceBehav
         }
         LoadFishBowls();
         UpdateCoinAndDiamond();
+        LoadLanguage();
         // The first-time tutorial teaches feeding; it runs until the first bowl is placed.
         if (PlayerData.Current.numOfTimesToFeed == 0)
         {

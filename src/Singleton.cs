@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Base of the game's services. Instance is the live T in the scene, or a new GameObject with T
-/// added when there is none. The instance is kept across scene loads, as services outlive scenes.
+/// added when there is none. One placed in a scene goes with it; one created here is kept across
+/// scene loads, as services outlive scenes.
 /// </summary>
 public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 {
@@ -19,8 +20,8 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
                 if (mInstance == null)
                 {
                     mInstance = new GameObject(typeof(T).Name).AddComponent<T>();
+                    DontDestroyOnLoad(mInstance.gameObject);
                 }
-                DontDestroyOnLoad(mInstance.gameObject);
             }
             return mInstance;
         }

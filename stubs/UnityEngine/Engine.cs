@@ -306,6 +306,7 @@ namespace UnityEngine
             {
                 if (c is Transform) continue;
                 Component k = (Component)Activator.CreateInstance(c.GetType(), true);
+                SerializerDefaults(k);
                 k.go = g;
                 g.comps.Add(k);
                 map[c] = k;
@@ -330,14 +331,23 @@ namespace UnityEngine
             if (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) return false;
             return SerializableType(f.FieldType);
         }
-        // As Unity's serializer does for a new component: serialized arrays, lists and strings are empty, not null.
-        internal static void SerializerDefaults(object c)
+        // As Unity's serializer does for a new component: serialized arrays, lists, strings, UnityEvents and
+        // [Serializable] classes (theirs too, a few levels deep) are made, not left null.
+        internal static void SerializerDefaults(object c, int depth = 0)
         {
-            for (Type t = c.GetType(); t.Assembly != stubs; t = t.BaseType)
+            for (Type t = c.GetType(); t != null && t != typeof(object) && t.Assembly != stubs; t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (Serialized(f) && f.GetValue(c) == null && (f.FieldType.IsArray || f.FieldType == typeof(string) || (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))))
-                        f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : f.FieldType == typeof(string) ? "" : Activator.CreateInstance(f.FieldType));
+                {
+                    Type ft = f.FieldType;
+                    bool unityEvent = typeof(UnityEngine.Events.UnityEventBase).IsAssignableFrom(ft) && !ft.IsAbstract && (f.IsPublic || f.IsDefined(typeof(SerializeField), false));
+                    if (depth > 6 || f.GetValue(c) != null || !(unityEvent || Serialized(f) && !ft.IsValueType && !typeof(Object).IsAssignableFrom(ft))) continue;
+                    object v = ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0) : ft == typeof(string) ? "" : NewObject(ft);
+                    f.SetValue(c, v);
+                    if (!unityEvent) SerializerDefaults(v, depth + 1);
+                }
         }
+        static object NewObject(Type t) => t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+            ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
         static bool SerializableType(Type t)
         {
             if (t.IsArray) return SerializableType(t.GetElementType());
@@ -372,8 +382,7 @@ namespace UnityEngine
             }
             if (depth < 7 && SerializableType(t) && t.Assembly != stubs)
             {
-                object n = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-                    ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
+                object n = NewObject(t);
                 CopyFields(v, n, map, typeof(object), depth + 1);
                 return n;
             }

@@ -57,9 +57,7 @@ public class SmallBehaviourTests : GameTest
         ButtonBehaviour button = Make<ButtonBehaviour>();
         button.skeletonAnimation = button.gameObject.AddComponent<SkeletonAnimation>();
         int touched = 0, released = 0;
-        button.OnTouchEvent = new UnityEvent();
         button.OnTouchEvent.AddListener(() => touched++);
-        button.OnReleaseEvent = new UnityEvent();
         button.OnReleaseEvent.AddListener(() => released++);
         EngineHost.Run(1);
 

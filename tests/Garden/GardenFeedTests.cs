@@ -67,6 +67,9 @@ public class GardenFeedTests : GardenTest
     {
         Prefab<Dialog>(GameConsts.DEFAULT_PREFAB_DIALOG_MORE_FOOD);
         LoadGarden();
+        DressingRoomBehaviour first = DressingRoomBehaviour.Instance;
+        LoadGarden(); // a later garden scene: its own dressing room answers
+        Assert.False(first);
         Bowl.SendMessage("OnMouseDown");
         Assert.True(AppManager.mCurrentActiveDialog);
         Assert.False(Bowl.dragItem.gameObject.activeSelf);
@@ -134,7 +137,7 @@ public class GardenFeedTests : GardenTest
             MakeCamera();
             FriendZoneController friend = Make<FriendZoneController>();
             friend.currentGarden = MakeGarden(3, 0f);
-            friend.currentGarden.mInfo = new GardenInfo { isUnblock = true };
+            friend.currentGarden.mInfo.isUnblock = true;
             friend.foodBowl = Bowl = MakeBowl();
             friend.UI = new GameObject("UI");
         });

@@ -93,7 +93,9 @@ public class GardenJobTests : GardenTest
     public void FireworksShootAndGoBackToThePool()
     {
         LoadGarden();
-        FireworkShooter shooter = GlobalObjectPool.Instance.getFromPool(GlobalObjectPool.objectsIndex.fireworkShooter).GetComponent<FireworkShooter>();
+        GameObject shooterObject = GlobalObjectPool.Instance.getFromPool(GlobalObjectPool.objectsIndex.fireworkShooter, false); // as XmasPopup takes it
+        shooterObject.SetActive(true);
+        FireworkShooter shooter = shooterObject.GetComponent<FireworkShooter>();
         List<ParticleSystem> systems = (List<ParticleSystem>)Field(shooter, "FireworkSystem");
         Assert.Equal(3, systems.Count);
         ParticleSystem[] taken = systems.ToArray();
@@ -180,6 +182,7 @@ public class GardenJobTests : GardenTest
     public void LanguageChangeInTutorialShowsItAgain()
     {
         LoadGarden();
+        Assert.Equal("Tap me!", Sim.langTexts[0].text); // the scene's texts are loaded at its start
         Assert.True(Sim.IsInFirstTimesTutorial);
         Sim.firstTimesTutorial.SetActive(false);
         ButtonLanguageBehaviour button = Make<ButtonLanguageBehaviour>();
@@ -261,7 +264,6 @@ public class GardenJobTests : GardenTest
     public void XmasExpires()
     {
         Prefab<MissionHud>(GameConsts.DEFAULT_PREFAB_DIALOG_MORE_MISSION);
-        EventDispatcher dispatcher = EventDispatcher.Instance;
         MissionValue.currentSpecialMissionActive.Add(new SpecialMissionItems());
         PlayerData.Current.WaitingForSpecialClaimMission.Add(new SpecialMissionItems());
         Make<ActionMission>().DoShowPopup();

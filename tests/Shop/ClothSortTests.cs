@@ -13,7 +13,8 @@ public class ClothSortTests : GameTest
     [Fact] // S2: owned (a count above 0) first, then featured, then lower unlock level, then lower rarity
     public void ClothesSortByTheFourKeys()
     {
-        PlayerData.Current.cloths["Head"] = new Dictionary<string, int> { { "owned", 1 }, { "sold", 0 } };
+        PlayerData.Current.cloths["Head"]["owned"] = 1; // a new player has a list for each shop type
+        PlayerData.Current.cloths["Head"]["sold"] = 0;
         List<ClothShopItem> items = new List<ClothShopItem>
         {
             Item("sold", 2, ShopItemRare.COMMON), Item("rare", 1, ShopItemRare.RARE), Item("common", 1, ShopItemRare.COMMON),

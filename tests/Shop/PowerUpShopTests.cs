@@ -58,6 +58,8 @@ public class PowerUpShopTests : ShopTest
         PowerUps.DoBuySmaller();
         Assert.Equal("10", Game.txtDiamond.text);
         Assert.NotNull(Object.FindObjectOfType<FlyAndFade>());
+        RunSeconds(4f);
+        Assert.Equal("10", Shop.UITextDiamonds.text); // the open shop counts down too
         Restart();
         Assert.Equal(10, PlayerData.Current.diamond);
         Assert.Equal(3, PlayerData.Current.powerupdestroy);

@@ -103,6 +103,7 @@ public class ShopManagerTests : ShopTest
     {
         LoadShopGarden();
         Sim.OpenShop(OpenShopTo.Cats, null);
+        Assert.Equal("$0.99", MoreDiamonds.Instance.mPrices[0].text);
         Shop.InitDetail(ShopDetails.TypeItems.Cat, "Pug", 100, ShopDetails.Currency.Coin, new Sprite(), "Pug");
         Shop.AddPurchase("Pug");
         Shop.AddPurchase("Pug");

@@ -42,6 +42,7 @@ public class RatingRewardTests : VisitorScene
         dialog.OnTouchClaimRatingReward();
         RunSeconds(0.5f);
         Assert.Equal((200, 10, 0), (PlayerData.Current.coin, PlayerData.Current.fish, PlayerData.Current.diamond));
+        Assert.Equal("10", Bowl.txtNum.text);
         Assert.Equal(0, PlayerData.Current.totalRating);
         Assert.False(dialog.IsEndOfWeeklyEvent());
         Assert.False(dialog.ratingRewardDialog.activeSelf);

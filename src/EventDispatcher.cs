@@ -22,15 +22,6 @@ public class EventDispatcher : Singleton<EventDispatcher>
         mListeners[eventID] = listeners + callback;
     }
 
-    public void RemoveListener(EventID eventID, Action<object> callback)
-    {
-        Action<object> listeners;
-        if (mListeners.TryGetValue(eventID, out listeners))
-        {
-            mListeners[eventID] = listeners - callback;
-        }
-    }
-
     public void PostEvent(EventID eventID, object param = null)
     {
         Action<object> listeners;

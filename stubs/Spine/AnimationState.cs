@@ -51,8 +51,6 @@ namespace Spine
             return entry;
         }
 
-        public void ClearTracks() { tracks.Clear(); }
-
         public void Update(float delta)
         {
             foreach (var entry in tracks.Values)

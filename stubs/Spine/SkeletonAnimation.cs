@@ -47,23 +47,6 @@ namespace Spine.Unity
             get { Initialize(false); return state; }
         }
 
-        public string AnimationName
-        {
-            get
-            {
-                TrackEntry entry = AnimationState.GetCurrent(0);
-                return entry == null ? null : entry.Animation;
-            }
-            set
-            {
-                _animationName = value;
-                if (string.IsNullOrEmpty(value))
-                    AnimationState.ClearTracks();
-                else
-                    AnimationState.SetAnimation(0, value, loop);
-            }
-        }
-
         public override void Initialize(bool overwrite)
         {
             if (valid && !overwrite)

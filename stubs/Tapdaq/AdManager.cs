@@ -10,15 +10,8 @@ namespace Tapdaq
 {
     public class TDAdEvent
     {
-        public string adType;
-        public string tag;
-        public string message;
-
         public TDAdEvent(string adType, string tag, string message = null)
         {
-            this.adType = adType;
-            this.tag = tag;
-            this.message = message;
         }
     }
 
@@ -43,11 +36,8 @@ namespace Tapdaq
         const string RewardedVideo = "REWARD_AD";
         static readonly HashSet<string> ready = new HashSet<string>();
 
-        public static bool IsInitialised { get; private set; }
-
         public static void Init()
         {
-            IsInitialised = true;
         }
 
         public static void LoadInterstitial(string tag) { Load(Interstitial, tag); }
@@ -60,7 +50,6 @@ namespace Tapdaq
         // Drops the ads loaded so far (a fresh app start), for the host's part.
         public static void Reset()
         {
-            IsInitialised = false;
             ready.Clear();
         }
 

@@ -8,7 +8,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic = true;
 
         // Unity: the first enabled camera tagged "MainCamera".
         public static Camera main
@@ -41,8 +40,6 @@ namespace UnityEngine
         public int sortingOrder;
         Material[] mats;
         public Material[] materials { get => mats ?? (mats = new[] { new Material() }); set => mats = value; }
-        public Material material { get => materials.Length > 0 ? materials[0] : null; set => materials = new[] { value }; }
-        public Material sharedMaterial { get => material; set => material = value; }
     }
     public class SpriteRenderer : Renderer
     {
@@ -97,7 +94,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f;
         public bool isPlaying { get; private set; }
         /// <summary>Stand-in record: the clips passed to PlayOneShot, in order.</summary>
         public readonly List<AudioClip> playedClips = new List<AudioClip>();
@@ -130,7 +126,7 @@ namespace UnityEngine
         }
     }
 
-    public class Collider2D : Behaviour { public bool isTrigger; }
+    public class Collider2D : Behaviour { }
     public class CircleCollider2D : Collider2D { public float radius = 0.5f; }
 
     public class Rigidbody2D : Component

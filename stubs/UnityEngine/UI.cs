@@ -41,7 +41,6 @@ namespace UnityEngine
     {
         public Vector2 sizeDelta;
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
         public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
     }
     public class Canvas : Behaviour { public int sortingOrder; public string sortingLayerName = "Default"; }
@@ -72,7 +71,6 @@ namespace UnityEngine.UI
     {
         public string text = "";
         public Font font;
-        public int fontSize = 14;
     }
 
     public class Selectable : EventSystems.UIBehaviour
@@ -110,8 +108,5 @@ namespace UnityEngine.UI
     }
     public class GridLayoutGroup : EventSystems.UIBehaviour
     {
-        public Vector2 cellSize = new Vector2(100, 100);
-        public Vector2 spacing;
-        public int constraintCount = 2;
     }
 }

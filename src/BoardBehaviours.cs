@@ -313,23 +313,30 @@ public class BoardBehaviours : MonoBehaviour
     }
 
     /// <summary>
-    /// Once both pieces arrive, lines of three or more through them are hit and the turn is spent;
-    /// without a line they swap back.
+    /// Once both pieces arrive: a colour bomb explodes every piece of the other's id; otherwise the
+    /// lines of three or more through them are hit (see matchSwapped). Either spends the turn;
+    /// without one they swap back.
     /// </summary>
     private IEnumerator swapProcess(BoardObject first, BoardObject second)
     {
         isTouchEnable = false;
         swapObjects(first, second);
         yield return new WaitUntil(() => first.IsInNormalState() && second.IsInNormalState());
-        var matched = new HashSet<BoardObject>();
-        addMatch(first, matched);
-        addMatch(second, matched);
-        if (matched.Count > 0)
+        bool moved = true;
+        var bomb = colourBomb(first) ?? colourBomb(second);
+        if (bomb != null)
         {
-            foreach (var obj in matched)
-            {
-                obj.GetComponent<IHitable>().hit();
-            }
+            var other = bomb == first ? second : first;
+            explodeCandy(bomb, other.mID, bomb.mCol, bomb.mRow);
+        }
+        else
+        {
+            var matched = new HashSet<BoardObject>();
+            moved = matchSwapped(first, matched) | matchSwapped(second, matched);
+            hitAll(matched);
+        }
+        if (moved)
+        {
             MonoSingleton<GameInstanceBehaviour>.Instance.nextTurn();
         }
         else
@@ -339,31 +346,127 @@ public class BoardBehaviours : MonoBehaviour
         isTouchEnable = true;
     }
 
-    private void addMatch(BoardObject obj, HashSet<BoardObject> matched)
+    private CandyBehaviour colourBomb(BoardObject obj)
     {
-        addLine(obj, 1, 0, matched);
-        addLine(obj, 0, 1, matched);
+        var candy = obj.GetComponent<CandyBehaviour>();
+        return candy != null && candy.mPow == GameConsts.DEFAULT_CANDY_SPECIAL_SPHERE ? candy : null;
     }
 
-    private void addLine(BoardObject obj, int dcol, int drow, HashSet<BoardObject> matched)
+    /// <summary>
+    /// The swapped piece's lines of three or more. A plain candy in a bigger shape keeps a power
+    /// (the bigger wins): a line of five the colour bomb, a row and a column crossing at it the
+    /// square, a line of four the line power of its axis; the rest of its match unifies into its
+    /// cell and it reveals the power. Any other match goes into matched. Returns whether it matched.
+    /// </summary>
+    private bool matchSwapped(BoardObject obj, HashSet<BoardObject> matched)
+    {
+        var row = line(obj, 1, 0);
+        var column = line(obj, 0, 1);
+        int pow = row.Count >= 5 || column.Count >= 5 ? GameConsts.DEFAULT_CANDY_SPECIAL_SPHERE
+            : row.Count >= 3 && column.Count >= 3 ? GameConsts.DEFAULT_CANDY_SPECIAL_SQUARE
+            : row.Count == 4 ? GameConsts.DEFAULT_CANDY_SPECIAL_LINE_LEFTRIGHT
+            : column.Count == 4 ? GameConsts.DEFAULT_CANDY_SPECIAL_LINE_TOPDOWN : 0;
+        var match = new HashSet<BoardObject>();
+        if (row.Count >= 3)
+        {
+            match.UnionWith(row);
+        }
+        if (column.Count >= 3)
+        {
+            match.UnionWith(column);
+        }
+        var candy = obj.GetComponent<CandyBehaviour>();
+        bool keeps = pow > 0 && candy.mPow == 0;
+        if (keeps)
+        {
+            // Fireworks and bears never become power candies: they keep power 0 and clear as a line.
+            candy.setPowerCandy(pow);
+            keeps = candy.mPow == pow;
+        }
+        if (!keeps)
+        {
+            matched.UnionWith(match);
+            return match.Count > 0;
+        }
+        match.Remove(obj);
+        foreach (var other in match)
+        {
+            removeCandyFromList((CandyBehaviour)other);
+            ((CandyBehaviour)other).unify(getBoardPositionWithColRow(obj.mCol, obj.mRow));
+        }
+        candy.reveal(pow);
+        Singleton<SoundController>.Instance.playSound(pow == GameConsts.DEFAULT_CANDY_SPECIAL_SPHERE ? GameConsts.DEFAULT_SOUND_MATCH5_INDEX
+            : pow == GameConsts.DEFAULT_CANDY_SPECIAL_SQUARE ? GameConsts.DEFAULT_SOUND_MATCH33_INDEX : GameConsts.DEFAULT_SOUND_MATCH4_INDEX);
+        return true;
+    }
+
+    /// <summary>
+    /// Lines of three or more that falling and refilled pieces made once the board has settled;
+    /// each piece is hit once. Returns whether there were any.
+    /// </summary>
+    public bool hitLines()
+    {
+        var matched = new HashSet<BoardObject>();
+        for (int col = 0; col < boardColumn; col++)
+        {
+            for (int row = 0; row < boardRow; row++)
+            {
+                var obj = getBoardObjectWithColRow(col, row);
+                if (obj != null)
+                {
+                    foreach (var found in new[] { line(obj, 1, 0), line(obj, 0, 1) })
+                    {
+                        if (found.Count >= 3)
+                        {
+                            matched.UnionWith(found);
+                        }
+                    }
+                }
+            }
+        }
+        hitAll(matched);
+        return matched.Count > 0;
+    }
+
+    /// <summary>
+    /// Each piece still resting in its cell takes one hit: a powered piece's explosion may already
+    /// have hit the others.
+    /// </summary>
+    private void hitAll(HashSet<BoardObject> matched)
+    {
+        foreach (var obj in matched)
+        {
+            if (getBoardObjectWithColRow(obj.mCol, obj.mRow) == obj && obj.IsInNormalState())
+            {
+                obj.GetComponent<IHitable>().hit();
+            }
+        }
+    }
+
+    /// <summary>
+    /// The resting candies of obj's id in a row (dcol 1) or a column (drow 1) through it, obj
+    /// included. A blocked piece (bento, ice) takes no part.
+    /// </summary>
+    private List<BoardObject> line(BoardObject obj, int dcol, int drow)
     {
         var line = new List<BoardObject>() { obj };
+        if (obj.GetComponent<CandyBehaviour>() == null || obj.isBlock)
+        {
+            return line;
+        }
         for (int side = -1; side <= 1; side += 2)
         {
             for (int i = 1; ; i++)
             {
                 var other = getCandyScriptWithColRow(obj.mCol + dcol * side * i, obj.mRow + drow * side * i);
-                if (other == null || other.mID != obj.mID || !other.IsInNormalState())
+                if (other == null || other.mID != obj.mID || other.isBlock || !other.IsInNormalState())
                 {
                     break;
                 }
                 line.Add(other);
             }
         }
-        if (line.Count >= 3 && obj.GetComponent<CandyBehaviour>() != null)
-        {
-            matched.UnionWith(line);
-        }
+        return line;
     }
 
     /// <summary>

@@ -39,4 +39,32 @@ public class BoardObject : SpineAnimationBehaviour
     public virtual void normalize()
     {
     }
+
+    /// <summary>
+    /// The hit of a piece that does not move: an ice cube on it takes the hit in its place; else it
+    /// leaves every cell it holds and a round that collects its kind counts it.
+    /// </summary>
+    protected void clearFromBoard()
+    {
+        if (iceCube != null)
+        {
+            iceCube.GetHit();
+            return;
+        }
+        var board = BoardBehaviours.Instance;
+        for (int col = 0; col < board.boardColumn; col++)
+        {
+            for (int row = 0; row < board.boardRow; row++)
+            {
+                if (board.listCandies[col][row] == gameObject)
+                {
+                    board.listCandies[col][row] = null;
+                }
+            }
+        }
+        board.removeBoardObjectFromCross(this);
+        board.collectReward(mID);
+        board.updateRewardText();
+        Destroy(gameObject);
+    }
 }

@@ -5,8 +5,9 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The match-3 scene: turns, the round's state and the scene objects the pieces fly to.
-/// READY and RUN wait for the board to settle; then the turn STARTs, or the round ENDs when the
-/// turns are spent and the more-turns popup opens.
+/// READY and RUN wait for the board to settle, with no line of three left; then the round is won
+/// when every counter is at 0, or it ENDs when the turns are spent and the more-turns popup opens,
+/// or the turn STARTs.
 /// </summary>
 public class GameInstanceBehaviour : MonoSingleton<GameInstanceBehaviour>
 {
@@ -32,14 +33,20 @@ public class GameInstanceBehaviour : MonoSingleton<GameInstanceBehaviour>
     public List<GummyBearBehaviour> GummyBearsOnTop = new List<GummyBearBehaviour>();
     public List<FireworksBehaviour> FireworksFlying = new List<FireworksBehaviour>();
     public Coroutine showMoreTurnCoroutine;
+    public EndProgressBehaviour endProgress;
 
     private int currentTurn;
 
     private void Update()
     {
-        if ((state == State.READY || state == State.RUN) && BoardBehaviours.Instance.IsBoardStable())
+        var board = BoardBehaviours.Instance;
+        if ((state == State.READY || state == State.RUN) && board.IsBoardStable() && !board.hitLines())
         {
-            if (state == State.RUN && currentTurn >= maxTurn)
+            if (board.listCollect.Count > 0 && board.listCollect.TrueForAll(p => p.CollectNum == 0))
+            {
+                winRound();
+            }
+            else if (state == State.RUN && currentTurn >= maxTurn)
             {
                 showMoreTurnPopUp();
             }
@@ -48,6 +55,20 @@ public class GameInstanceBehaviour : MonoSingleton<GameInstanceBehaviour>
                 state = State.START;
             }
         }
+    }
+
+    /// <summary>
+    /// Every counter reached 0: the round ENDs as a win and the end bar shows the player's level and
+    /// experience with a star per turn left (at least one); its end takes the player back to the garden.
+    /// </summary>
+    private void winRound()
+    {
+        state = State.END;
+        BoardBehaviours.Instance.isTouchEnable = false;
+        GameConsts.NumOfPuzzle++;
+        endProgress.gameObject.SetActive(true);
+        endProgress.Init(PlayerData.Current.level, PlayerData.Current.exp, Mathf.Max(1, maxTurn - currentTurn),
+            () => NewLoadingScreenBehaviour.Instance.LoadScene(GameConsts.DEFAULT_SCENE_SIMULATION_NAME));
     }
 
     public int getCurrentTurn()

@@ -1,6 +1,9 @@
 /// <summary>
-/// A metal block: it never breaks, so fireworks never aim at it.
+/// A metal block: it never breaks, so a hit leaves it as it is.
 /// </summary>
-public class MetalBehaviour : BoardObject
+public class MetalBehaviour : BoardObject, IHitable
 {
+    public void hit()
+    {
+    }
 }

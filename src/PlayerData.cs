@@ -15,6 +15,7 @@ public class PlayerData
     private static PlayerData mCurrent;
 
     public int level = 1;
+    public int exp;
     public int coin;
     public int diamond;
     public int fish;

@@ -1,6 +1,10 @@
 /// <summary>
 /// A rock piece on the board.
 /// </summary>
-public class RockBehaviour : BoardObject
+public class RockBehaviour : BoardObject, IHitable
 {
+    public void hit()
+    {
+        clearFromBoard();
+    }
 }

@@ -6,7 +6,7 @@ using Xunit;
 public class LoadingScreenTests : GameTest
 {
     // The loading overlay as its scene wires it.
-    static NewLoadingScreenBehaviour LoadingScreen()
+    internal static NewLoadingScreenBehaviour LoadingScreen()
     {
         NewLoadingScreenBehaviour l = Make<NewLoadingScreenBehaviour>("Loading");
         l.Canvas = Child(l, "Canvas").AddComponent<Canvas>();

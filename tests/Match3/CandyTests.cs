@@ -14,7 +14,7 @@ public class CandyTests : Match3Scene
     public void CandyFallsPastHolesAndLands(int hole, int taken, int landing)
     {
         Board<BoardBehaviours>(1, 5, (int)GameMode.Type.CLASSIC, new Vector2(0, hole), new Vector2(0, hole == 3 ? 4 : hole));
-        CandyBehaviour candy = Piece<CandyBehaviour>(0, 0, 0);
+        CandyBehaviour candy = Piece<CandyBehaviour>(8, 0, 0); // an id no refilled candy has
         for (int row = taken; row >= 0 && row < 5; row++)
         {
             Piece<CandyBehaviour>(1, 0, row);
@@ -74,7 +74,7 @@ public class CandyTests : Match3Scene
         }
         Assert.Equal(cleared, left);
         Assert.Equal(State.SPECIALDISAPPEAR, pieces[0].state);
-        RunSeconds(0.5f);
+        RunSeconds(0.25f); // pooled before the refilled candies land
         Assert.False(pieces[0].gameObject.activeSelf);
     }
 

@@ -20,6 +20,7 @@ public abstract class Match3Scene : GameTest
 
     protected T Board<T>(int cols, int rows, int mode, params Vector2[] holes) where T : BoardBehaviours
     {
+        Random.InitState(mode); // refilled candies, and so the lines they make, come the same each run
         GameModel.Instance.currentMode = mode;
         GameModel.Instance.BakingConfig = new BakingModeConfig();
         cam = Make<Camera>("camera");
@@ -65,7 +66,7 @@ public abstract class Match3Scene : GameTest
             p.transform.GetChild(0).gameObject.AddComponent<ParticleSystem>();
             if (p.AddComponent<T>() is CandyBehaviour c)
             {
-                c.downSpeed = c.downMax = c.swapSpeed = c.crossSpeed = 5;
+                c.downSpeed = c.downMax = c.swapSpeed = c.crossSpeed = c.unifySpeed = 5;
                 c.timeanimexplode = 0.2f;
             }
             EngineHost.RegisterResource(path, p);
@@ -80,6 +81,28 @@ public abstract class Match3Scene : GameTest
         piece.InitNormal(id, col, row, "blue", fish);
         Place(piece, col, row);
         return piece;
+    }
+
+    // Candies in rows of cols, ids by row, in a feed round; GameEventBehaviour takes the pointer. START once the board settles.
+    protected CandyBehaviour[] Grid(int cols, params int[] ids)
+    {
+        Board<BoardBehaviours>(cols, ids.Length / cols, (int)GameMode.Type.CLASSIC);
+        Make<GameEventBehaviour>().SwipeRate = 0.5f;
+        CandyBehaviour[] pieces = new CandyBehaviour[ids.Length];
+        for (int i = 0; i < ids.Length; i++)
+        {
+            pieces[i] = Piece<CandyBehaviour>(ids[i], i % cols, i / cols);
+        }
+        EngineHost.Run(2);
+        return pieces;
+    }
+
+    protected static void Drag(Vector3 from, Vector3 to)
+    {
+        EngineHost.SetPointer(from, true);
+        EngineHost.Run(1);
+        EngineHost.SetPointer(to, false);
+        EngineHost.Run(1);
     }
 
     protected void Place(Component piece, int col, int row)

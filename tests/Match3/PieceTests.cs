@@ -131,4 +131,23 @@ public class PieceTests : Match3Scene
         Assert.All(board.listCandies, column => Assert.All(column, cell => Assert.True(cell == null || cell.GetComponent<CandyBehaviour>() != null)));
         Assert.True(gifts.IsBoardStable());
     }
+
+    [Fact] // A firework in a locket round flies to the locket: the hit clears it and counts it, the firework goes back to the pool.
+    public void FireworkClearsALocketAndCountsIt()
+    {
+        Board<BoardBehaviours>(2, 1, (int)GameMode.Type.LOCKET);
+        UnityEngine.UI.Text counter = Counter(20, 2);
+        FireworksBehaviour firework = (FireworksBehaviour)PoolController.Instance.getFromPool(Prefab<FireworksBehaviour>("prefabs/puzzle/fireworks"), board.transform);
+        firework.initFireworks(5, 0, 0, false, float.MinValue);
+        Place(firework, 0, 0);
+        Locket11Behaviour locket = Make<Locket11Behaviour>();
+        locket.mID = 20;
+        Place(locket, 1, 0);
+        firework.hit();
+        RunSeconds(4f);
+        Assert.True(locket == null);
+        Assert.Equal("1", counter.text);
+        Assert.False(firework.gameObject.activeSelf);
+        Assert.Empty(game.FireworksFlying);
+    }
 }

@@ -67,6 +67,23 @@ public class RoundTests : Match3Scene
         List<object> earned = new List<object>(), collectedStars = new List<object>();
         EventDispatcher.Instance.RegisterListener(EventID.OnEarnStars, earned.Add);
         EventDispatcher.Instance.RegisterListener(EventID.OnCollect, collectedStars.Add);
+        EndProgressBehaviour end = EndBar();
+        int finished = 0;
+
+        end.Init(level, exp, stars, () => finished++);
+        RunSeconds(15f);
+        Assert.Equal(1, finished);
+        Assert.False(end.gameObject.activeSelf);
+        Assert.Equal(endLevel.ToString(), end.txtlevel.GetComponent<TextMesh>().text);
+        Assert.Equal(bar, end.bar.GetChild(0).localScale.x, 3);
+        Assert.Equal(reached, PlayerData.Current.levelReachInWeek);
+        Assert.Equal(new object[] { stars }, earned);
+        Assert.Equal(stars, collectedStars.FindAll(s => (string)s == "10.0").Count);
+    }
+
+    // The scene's end bar: the stars under its second child, the bar with its fill and last piece, the level number.
+    static EndProgressBehaviour EndBar()
+    {
         EndProgressBehaviour end = Make<SkeletonAnimation>("end").gameObject.AddComponent<EndProgressBehaviour>();
         Child(end, "bg");
         GameObject form = Child(end, "form");
@@ -83,17 +100,28 @@ public class RoundTests : Match3Scene
         end.txtlevel.gameObject.AddComponent<TextMesh>();
         end.speed = 1;
         end.scaleW = 4;
-        int finished = 0;
+        return end;
+    }
 
-        end.Init(level, exp, stars, () => finished++);
+    [Fact] // A round is won once every counter is at 0 and the board settles: it ends, counts the win and the end bar
+    // shows a star per turn left; when the bar is done the player goes back to the garden.
+    public void ClearedCountersWinTheRound()
+    {
+        LoadingScreenTests.LoadingScreen();
+        Board<BoardBehaviours>(3, 2, (int)GameMode.Type.CLASSIC);
+        game.endProgress = EndBar();
+        game.endProgress.gameObject.SetActive(false);
+        Counter(1, 1); // the feed round's fish
+        Piece<CandyBehaviour>(6, 0, 1);
+        Piece<CandyBehaviour>(6, 1, 1);
+        Piece<CandyBehaviour>(6, 2, 0, true); // falls into a line with the others
+        RunSeconds(3f);
+        Assert.Equal(GameInstanceBehaviour.State.END, game.state);
+        Assert.Equal(1, GameConsts.NumOfPuzzle);
+        Assert.True(game.endProgress.gameObject.activeSelf);
+        Assert.Equal(GameConsts.DEFAULT_GAME_TURN, PlayerPrefs.GetInt("CurrentTimeEarnStars")); // no turn spent
         RunSeconds(15f);
-        Assert.Equal(1, finished);
-        Assert.False(end.gameObject.activeSelf);
-        Assert.Equal(endLevel.ToString(), end.txtlevel.GetComponent<TextMesh>().text);
-        Assert.Equal(bar, end.bar.GetChild(0).localScale.x, 3);
-        Assert.Equal(reached, PlayerData.Current.levelReachInWeek);
-        Assert.Equal(new object[] { stars }, earned);
-        Assert.Equal(stars, collectedStars.FindAll(s => (string)s == "10.0").Count);
+        Assert.Equal(GameConsts.DEFAULT_SCENE_SIMULATION_NAME, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
 
     [Fact] // M9: the round's figures under their analytics names, with the map id taken when the round starts.

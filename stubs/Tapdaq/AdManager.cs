@@ -10,9 +10,6 @@ namespace Tapdaq
 {
     public class TDAdEvent
     {
-        public TDAdEvent(string adType, string tag, string message = null)
-        {
-        }
     }
 
     public class TDNativeAd
@@ -56,19 +53,19 @@ namespace Tapdaq
         static void Load(string adType, string tag)
         {
             ready.Add(adType + ":" + tag);
-            TDCallbacks.RaiseAvailable(new TDAdEvent(adType, tag));
+            TDCallbacks.RaiseAvailable(new TDAdEvent());
         }
 
         static void Show(string adType, string tag)
         {
             if (!ready.Remove(adType + ":" + tag))
             {
-                TDCallbacks.RaiseError(new TDAdEvent(adType, tag, "No ad available"));
+                TDCallbacks.RaiseError(new TDAdEvent());
                 return;
             }
             var view = new GameObject("TapdaqAd");
             UnityEngine.Object.DontDestroyOnLoad(view);
-            view.AddComponent<TDAdView>().ad = new TDAdEvent(adType, tag);
+            view.AddComponent<TDAdView>().ad = new TDAdEvent();
         }
     }
 

@@ -27,7 +27,7 @@ namespace UnityEngine
     {
         internal static (Vector3 pos, bool pressed)? pending;
         internal static readonly Dictionary<KeyCode, bool> pendingKeys = new Dictionary<KeyCode, bool>();
-        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
         static bool button, buttonDown, buttonUp;
         static Vector3 mouse;
         static Touch touch;
@@ -47,14 +47,14 @@ namespace UnityEngine
 
         internal static void Clear()
         {
-            pending = null; pendingKeys.Clear(); held.Clear(); down.Clear(); up.Clear();
+            pending = null; pendingKeys.Clear(); held.Clear(); down.Clear();
             button = buttonDown = buttonUp = false; mouse = Vector3.zero; touches = 0; touch = default;
         }
 
         internal static void BeginFrame()
         {
             buttonDown = buttonUp = false;
-            down.Clear(); up.Clear();
+            down.Clear();
             if (touches == 1 && touch.phase == TouchPhase.Ended) touches = 0;
             Vector3 old = mouse;
             if (pending.HasValue)
@@ -74,7 +74,7 @@ namespace UnityEngine
             foreach (KeyValuePair<KeyCode, bool> k in pendingKeys)
             {
                 if (k.Value && held.Add(k.Key)) down.Add(k.Key);
-                if (!k.Value && held.Remove(k.Key)) up.Add(k.Key);
+                if (!k.Value) held.Remove(k.Key);
             }
             pendingKeys.Clear();
         }

@@ -367,14 +367,7 @@ public class BoardBehaviours : MonoBehaviour
             : row.Count == 4 ? GameConsts.DEFAULT_CANDY_SPECIAL_LINE_LEFTRIGHT
             : column.Count == 4 ? GameConsts.DEFAULT_CANDY_SPECIAL_LINE_TOPDOWN : 0;
         var match = new HashSet<BoardObject>();
-        if (row.Count >= 3)
-        {
-            match.UnionWith(row);
-        }
-        if (column.Count >= 3)
-        {
-            match.UnionWith(column);
-        }
+        addLines(match, row, column);
         var candy = obj.GetComponent<CandyBehaviour>();
         bool keeps = pow > 0 && candy.mPow == 0;
         if (keeps)
@@ -414,18 +407,23 @@ public class BoardBehaviours : MonoBehaviour
                 var obj = getBoardObjectWithColRow(col, row);
                 if (obj != null)
                 {
-                    foreach (var found in new[] { line(obj, 1, 0), line(obj, 0, 1) })
-                    {
-                        if (found.Count >= 3)
-                        {
-                            matched.UnionWith(found);
-                        }
-                    }
+                    addLines(matched, line(obj, 1, 0), line(obj, 0, 1));
                 }
             }
         }
         hitAll(matched);
         return matched.Count > 0;
+    }
+
+    private void addLines(HashSet<BoardObject> matched, params List<BoardObject>[] lines)
+    {
+        foreach (var found in lines)
+        {
+            if (found.Count >= 3)
+            {
+                matched.UnionWith(found);
+            }
+        }
     }
 
     /// <summary>

@@ -277,6 +277,10 @@ public class EndProgressBehaviour : SpineAnimationBehaviour {
 	void end()
 	{
 		gameObject.SetActive (false);
+		// The player keeps the level and points that the bar reached.
+		PlayerData.Current.level = userLevel;
+		PlayerData.Current.exp = (int)currentScore;
+		PlayerData.Save();
 		mFinishAction ();
 	}
 

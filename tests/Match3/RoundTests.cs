@@ -104,7 +104,7 @@ public class RoundTests : Match3Scene
     }
 
     [Fact] // A round is won once every counter is at 0 and the board settles: it ends, counts the win and the end bar
-    // shows a star per turn left; when the bar is done the player goes back to the garden.
+    // shows a star per turn left; when the bar is done the player keeps its level and points and goes back to the garden.
     public void ClearedCountersWinTheRound()
     {
         LoadingScreenTests.LoadingScreen();
@@ -122,6 +122,8 @@ public class RoundTests : Match3Scene
         Assert.Equal(GameConsts.DEFAULT_GAME_TURN, PlayerPrefs.GetInt("CurrentTimeEarnStars")); // no turn spent
         RunSeconds(15f);
         Assert.Equal(GameConsts.DEFAULT_SCENE_SIMULATION_NAME, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Restart(); // three stars of 5 on a level-1 bar of 10: level 2 with 5 points, kept in the saved data
+        Assert.Equal((2, 5), (PlayerData.Current.level, PlayerData.Current.exp));
     }
 
     [Fact] // M9: the round's figures under their analytics names, with the map id taken when the round starts.

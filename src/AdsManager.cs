@@ -15,6 +15,7 @@ public class AdsManager : Singleton<AdsManager>
 
     private const string NUM_OF_TIME_SHOW_ADS_KEY = "NUM_OF_TIME_SHOW_ADS_KEY";
     private const string NEXT_TIME_AVAILABLE_KEY = "NEXT_TIME_AVAILABLE";
+    private const string REWARDED_AD_TYPE = "REWARD_AD";
 
     protected string placementIos = "default";
     protected string placementAndroid = "default";
@@ -89,8 +90,9 @@ public class AdsManager : Singleton<AdsManager>
 
     private void TDCallbacks_AdError(Tapdaq.TDAdEvent obj)
     {
-        // Each callback is cleared after it runs, so a later event can't call a stale handler from
-        // an earlier request.
+        // Each callback is cleared after it runs, and the success handler when the request fails, so a
+        // later event can't call a stale handler from an earlier request.
+        OnSucces = null;
         if (OnFailed != null)
         {
             OnFailed();
@@ -99,14 +101,17 @@ public class AdsManager : Singleton<AdsManager>
     }
     private void TDCallbacks_AdClosed(Tapdaq.TDAdEvent obj)
     {
-        // OnShowRewardAdsDone and the reload run on every close, whether or not a success handler
-        // was set.
+        // The reload runs on every close, whether or not a success handler was set; only a rewarded
+        // video's close counts toward the daily cap.
         if (OnSucces != null)
         {
             OnSucces();
             OnSucces = null;
         }
-        OnShowRewardAdsDone();
+        if (obj.adType == REWARDED_AD_TYPE)
+        {
+            OnShowRewardAdsDone();
+        }
         ReloadAds();
     }
 

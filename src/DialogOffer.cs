@@ -62,7 +62,7 @@ public class DialogOffer : Dialog
     public void SetDialogData(Offer offer, bool isFromEngage = true, bool isMoreTurnOffer = false)
     {
         // Any parse or lookup failure below lands in the catch. There the dialog is removed and
-        // the board is shown instead.
+        // the board (in a match) or the garden's UI is shown instead.
         try
         {
             this._isFromEngage = isFromEngage;
@@ -110,8 +110,25 @@ public class DialogOffer : Dialog
         {
             Destroy(gameObject);
 
-            // Show Board
-            MonoSingleton<SimulationInstanceBehaviour>.Instance.showUI(true);
+            // Show Board: in a match the board, or the more-turns popup the offer came from, as on close
+            if (GameUtils.IsInMatch3Scene())
+            {
+                if (_isMoreTurnOffer)
+                {
+                    MonoSingleton<GameInstanceBehaviour>.Instance.showMoreTurnPopUp();
+                }
+                else
+                {
+                    BoardBehaviours.Instance.enableBoardTouch();
+                    MonoSingleton<GameInstanceBehaviour>.Instance.black.turnOff();
+                    PowerUpManager.Instance.enableTouchPowerUp(-1);
+                    MonoSingleton<GameInstanceBehaviour>.Instance.switchReadyState();
+                }
+            }
+            else
+            {
+                MonoSingleton<SimulationInstanceBehaviour>.Instance.showUI(true);
+            }
         }
         
     }

@@ -129,14 +129,15 @@ public class EventProcessBehaviour : MonoBehaviour
 	private void GetCandy()
 	{
 		// The count starts from the number currently on screen. It shows currentValue plus the
-		// gained amount scaled by fillAmount / fillTarget, and the exact total is written when the
-		// tween completes.
+		// gained amount scaled by the fill's progress from where it starts to fillTarget, and the
+		// exact total is written when the tween completes.
 		int currentValue = int.Parse(ProcessValueText.text);
 		int temp = PlayerData.Current.numberEventGiftCollected;
 		int ratio = temp - currentValue;
 		float fillTarget = UnityEngine.Mathf.Clamp((float)PlayerData.Current.numberEventGiftCollected / (float)Singleton<LiveOpsManager>.Instance.GetTargetValue(), 0f, 1f);
 
-		ProcessValue.DOFillAmount(fillTarget, 0.5f).OnUpdate(() => ProcessValueText.text = (currentValue + (int)(ratio * (ProcessValue.fillAmount / fillTarget))).ToString()).OnComplete(() =>
+		float startFill = ProcessValue.fillAmount;
+		ProcessValue.DOFillAmount(fillTarget, 0.5f).OnUpdate(() => ProcessValueText.text = (currentValue + (int)(ratio * ((ProcessValue.fillAmount - startFill) / (fillTarget - startFill)))).ToString()).OnComplete(() =>
 		{
 			ProcessValueText.text = PlayerData.Current.numberEventGiftCollected.ToString();
 

@@ -148,7 +148,7 @@ public class PowerUpShop : MonoBehaviour {
                     break;
             }
 
-            MonoSingleton<GameInstanceBehaviour>.Instance.DoItemFadeFly(icon.transform.position, UIIconSale_Normal.sprite, Vector3.one * 1.5f, icon.transform.localEulerAngles, 1.5f, FlyAndFade.Direction.Up, 2);
+            MonoSingleton<GameInstanceBehaviour>.Instance.DoItemFadeFly(icon.transform.position, icon.sprite, Vector3.one * 1.5f, icon.transform.localEulerAngles, 1.5f, FlyAndFade.Direction.Up, 2);
             MonoSingleton<GameInstanceBehaviour>.Instance.UpdateQuality();
             MonoSingleton<GameInstanceBehaviour>.Instance.UpdateCoinAndDiamond(true);
 

@@ -91,6 +91,10 @@ public class ShopManager : Dialog
 
 	public	void	OpenShop(OpenShopTo openShopTo = OpenShopTo.None, System.Action OnCompletedOpenShop = null, System.Action OnCompletedCloseShop = null)
 	{
+		// Both callbacks are one-shot. They are stored before the shop is switched on, as its
+		// OnEnable runs the open callback; the close callback runs once in CloseShop and is then
+		// cleared.
+		SetAction(OnCompletedOpenShop, OnCompletedCloseShop);
 		gameObject.SetActive(true);
 		// Kills any earlier scroll tween so it does not finish after the jump below.
 		UIContents.DOKill();
@@ -182,10 +186,6 @@ public class ShopManager : Dialog
             MonoSingleton<SimulationInstanceBehaviour>.Instance.MainCamera.enabled = false;
             MonoSingleton<SimulationInstanceBehaviour>.Instance.ShopCamera.enabled = true;
 		}
-
-		// Both callbacks are one-shot. The close callback runs once in CloseShop and is then
-		// cleared.
-		SetAction(OnCompletedOpenShop, OnCompletedCloseShop);
 	}
 
 	/// <summary>
@@ -789,7 +789,7 @@ public class ShopManager : Dialog
             {
                 UIToysContents.gameObject.SetActive(true);
                 UIToysContents.rectTransform.DOKill();
-                UIToysContents.rectTransform.DOLocalMoveX(UIToysContents.rectTransform.rect.width, 0.4f).SetEase(Ease.OutExpo).OnComplete(() => 
+                UIToysContents.rectTransform.DOLocalMoveX(-UIToysContents.rectTransform.rect.width, 0.4f).SetEase(Ease.OutExpo).OnComplete(() => 
                 {
                     UIToysContents.gameObject.SetActive(false);
                 });
@@ -942,12 +942,14 @@ public class ShopManager : Dialog
 	{
 		// Runs the day check before drawing so a refresh shows in the same tick.
 		ResetTime ();
+		// Time left until midnight: at 14:30:15 it shows 09:29:45, at 14:30:00 it shows 09:30:00.
+		System.DateTime now = System.DateTime.Now;
+		int secondsLeft = HourTotal * 3600 + MinuteTotal * 60 + SecondTotal - (now.Hour * 3600 + now.Minute * 60 + now.Second);
 		for (int i = 0; i < timeCoutDown.Length; i++)
 		{
-			// Time left until midnight: at 14:30:15 it shows 09:29:45.
-			timeCoutDown[i].text = (HourTotal - System.DateTime.Now.Hour).ToString("00") + ":" + 
-                (MinuteTotal - System.DateTime.Now.Minute).ToString("00") + ":" + 
-                    (SecondTotal - System.DateTime.Now.Second).ToString("00");
+			timeCoutDown[i].text = (secondsLeft / 3600).ToString("00") + ":" + 
+                (secondsLeft / 60 % 60).ToString("00") + ":" + 
+                    (secondsLeft % 60).ToString("00");
 		}
 	}
 

@@ -10,6 +10,7 @@ namespace Tapdaq
 {
     public class TDAdEvent
     {
+        public string adType;
     }
 
     public class TDNativeAd
@@ -53,19 +54,19 @@ namespace Tapdaq
         static void Load(string adType, string tag)
         {
             ready.Add(adType + ":" + tag);
-            TDCallbacks.RaiseAvailable(new TDAdEvent());
+            TDCallbacks.RaiseAvailable(new TDAdEvent { adType = adType });
         }
 
         static void Show(string adType, string tag)
         {
             if (!ready.Remove(adType + ":" + tag))
             {
-                TDCallbacks.RaiseError(new TDAdEvent());
+                TDCallbacks.RaiseError(new TDAdEvent { adType = adType });
                 return;
             }
             var view = new GameObject("TapdaqAd");
             UnityEngine.Object.DontDestroyOnLoad(view);
-            view.AddComponent<TDAdView>().ad = new TDAdEvent();
+            view.AddComponent<TDAdView>().ad = new TDAdEvent { adType = adType };
         }
     }
 

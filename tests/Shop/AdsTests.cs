@@ -29,6 +29,23 @@ public class AdsTests : GameTest
         Assert.True(ads.GetIsReady(AdsId.moreTurns));
     }
 
+    [Fact] // a rewarded video that fails to show rewards on no later close; an interstitial's close is no rewarded view
+    public void InterstitialCloseNeitherRewardsNorCounts()
+    {
+        AdsManager ads = Ads();
+        int rewarded = 0;
+        ads.ShowRewardedVideoAds(AdsId.moreTurns, () => rewarded++);
+        Object.DestroyImmediate(GameObject.Find("TapdaqAd"));
+        typeof(Tapdaq.TDCallbacks).GetMethod("RaiseError", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+            .Invoke(null, new object[] { new Tapdaq.TDAdEvent { adType = "REWARD_AD" } });
+        GameConsts.IsReadyToShowVideoAds = true;
+        ads.ShowFullScreen();
+        RunSeconds(1f);
+        Assert.False(GameConsts.IsReadyToShowVideoAds);
+        Assert.Equal(0, rewarded);
+        Assert.Equal(0, PlayerPrefs.GetInt("NUM_OF_TIME_SHOW_ADS_KEY"));
+    }
+
     [Theory] // the daily cap of 12 holds until the saved next day comes; offline nothing is ready
     [InlineData(11, 1000, false, true)]
     [InlineData(12, 1000, false, false)]

@@ -9,7 +9,7 @@ namespace Shop;
 public class DialogOfferTests : ShopTest
 {
     // The offer dialog as its opener shows it, from its prefab, with an offer from engagement.
-    static DialogOffer Show(string offer)
+    static DialogOffer Show(string offer, bool moreTurns = false)
     {
         DialogOffer d = Dialog<DialogOffer>(GameConsts.DEFAULT_PREFAB_DIALOG_DDNA_OFFER);
         d.TimeText = Ui<Text>(d, "time");
@@ -25,7 +25,7 @@ public class DialogOfferTests : ShopTest
         d.CloseButton = Btn(d, "close");
         d.Coin = new Sprite();
         d = AppManager.ShowDialog<DialogOffer>(GameConsts.DEFAULT_PREFAB_DIALOG_DDNA_OFFER);
-        d.SetDialogData(new Offer { OfferString = offer });
+        d.SetDialogData(new Offer { OfferString = offer }, true, moreTurns);
         return d;
     }
 
@@ -71,6 +71,25 @@ public class DialogOfferTests : ShopTest
         Assert.True(d == null);
         Assert.True(Sim.UI.activeSelf);
         Assert.Empty(GameConsts.UsedLocalOffer);
+    }
+
+    [Fact] // a bad more-turns offer in a match goes, and the more-turns popup comes back
+    public void BadMoreTurnsOfferInAMatchShowsThePopupAgain()
+    {
+        EngineHost.RegisterScene(GameConsts.DEFAULT_SCENE_GAME_NAME, () =>
+        {
+            Scene();
+            Make<GameInstanceBehaviour>();
+            Make<BoardBehaviours>();
+        });
+        UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(GameConsts.DEFAULT_SCENE_GAME_NAME);
+        EngineHost.Run(2);
+        Dialog<Dialog>(GameConsts.DEFAULT_PREFAB_DIALOG_MORE_TURN);
+        DialogOffer d = Show("COIN/500_Spring", true);
+        EngineHost.Run(1);
+        Assert.True(d == null);
+        Assert.Equal(GameInstanceBehaviour.State.END, GameInstanceBehaviour.Instance.state);
+        Assert.IsType<Dialog>(AppManager.mCurrentActiveDialog);
     }
 
     [Theory] // too few coins or diamonds: an alert whose OK opens the shop there; closing it gives the buttons back

@@ -98,7 +98,7 @@ public class ShopManagerTests : ShopTest
         Assert.Equal(drawn, CatShop.Instance.mSlots[0].sprite.name != "Pug" || CatShop.Instance.mSlots[1].sprite.name != "Pug");
     }
 
-    [Fact] // purchase counts go to the detail panel and last for one opening of the shop
+    [Fact] // purchase counts go to the detail panel and last for one opening of the shop; an opening runs its own callback
     public void PurchaseCountsLastOneOpening()
     {
         LoadShopGarden();
@@ -113,5 +113,9 @@ public class ShopManagerTests : ShopTest
         Sim.OpenShop(OpenShopTo.Cats, null);
         Assert.Equal(0, Shop.PurchasedValue("Pug"));
         Assert.Equal("$0.99", MoreDiamonds.Instance.mPrices[0].text);
+        Shop.CloseShop();
+        bool opened = false;
+        Shop.OpenShop(OpenShopTo.Cats, () => opened = true);
+        Assert.True(opened);
     }
 }

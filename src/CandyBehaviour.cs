@@ -512,6 +512,7 @@ public class CandyBehaviour : BoardObject, IHitable, ICrossable, IDownable, ISwa
         {
             return;
         }
+        isUnblocking = true;
         Singleton<SoundController>.Instance.playSound((int)SoundBase.SoundID.Sfx_gameboard_bentomox);
         mBlocker.setAnim("Bento_break", false);
         StartCoroutine(destroyBlockAnimProcess(mBlocker));
@@ -529,7 +530,6 @@ public class CandyBehaviour : BoardObject, IHitable, ICrossable, IDownable, ISwa
         // isBlock stays true until the break animation ends, so updateNormalState keeps the piece
         // from falling meanwhile.
         isBlock = false;
-        isUnblocking = true;
 
         if (blocker != null)
         {

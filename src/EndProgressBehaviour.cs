@@ -153,7 +153,7 @@ public class EndProgressBehaviour : SpineAnimationBehaviour {
 	IEnumerator updateAnimStar(SpineAnimationBehaviour[] stararr, int numofstar)
 	{
 		for (tempStarArrIndex = 0; tempStarArrIndex < numofstar; tempStarArrIndex ++) {
-			if(!stararr[tempStarArrIndex].IsEndOfAnimation()){
+			while(!stararr[tempStarArrIndex].IsEndOfAnimation()){
 				yield return null;
 			}
 		}
@@ -168,6 +168,10 @@ public class EndProgressBehaviour : SpineAnimationBehaviour {
 			// apart.
 			StartCoroutine (updateSingleStar (stararr [tempStarArrIndex], last.position, numofstar));
 			yield return new WaitForSeconds(0.5f);
+		}
+		// With no star to land, the level check starts here.
+		if (numofstar == 0) {
+			StartCoroutine (addScoreProcess ());
 		}
 	}
 
@@ -186,7 +190,8 @@ public class EndProgressBehaviour : SpineAnimationBehaviour {
 		star.gameObject.SetActive (false);
 		addScore (5);
 		StarFinish++;
-		// Level-up checking starts only after the last star has landed.
+		// Level-up checking starts only after the last star has landed; with no star, updateFlyStar
+		// starts it.
 		if (StarFinish >= numofstar) {
 			StartCoroutine (addScoreProcess ());
 		}

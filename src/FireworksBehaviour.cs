@@ -68,7 +68,7 @@ public class FireworksBehaviour : CandyBehaviour, IHitable, IDownable, ISwapable
 		if (isPack)
 		{
 			// The children share the pack's id and cell and wait inactive. The count of 3 must
-			// match the pack branch of GetRandomTargets and the loop in WaitToFireChild.
+			// match the pack branch of GetRandomTargets; WaitToFireChild fires one per target found.
 			childFireworks = new List<FireworksBehaviour>();
 
 			// Generate 3 child fireworks
@@ -130,7 +130,7 @@ public class FireworksBehaviour : CandyBehaviour, IHitable, IDownable, ISwapable
 		{
 			transform.localRotation = Quaternion.Euler(0, 0, 90);
 			setAnim("fireworks_activated2", false, 0);
-			StartCoroutine(WaitToFire(targets[0]));
+			StartCoroutine(WaitToFire(targets.Count > 0 ? targets[0] : null));
 		}
 
 		BoardInstance.removeFireworks();
@@ -147,7 +147,8 @@ public class FireworksBehaviour : CandyBehaviour, IHitable, IDownable, ISwapable
 		// The pack only hides itself and goes back to the pool; the children carry the flight.
 		GetComponent<MeshRenderer>().enabled = false;
 
-		for (var i = 0; i < 3; i++)
+		// A sparse board may give fewer than three targets; the children without one stay hidden.
+		for (var i = 0; i < targets.Count; i++)
 		{
 			// Children are moved again because the pack may have fallen since they were created.
 			childFireworks[i].transform.position = transform.position;
@@ -168,6 +169,12 @@ public class FireworksBehaviour : CandyBehaviour, IHitable, IDownable, ISwapable
 
 		state = State.CATCHOUT;
 		BoardInstance.removeCandyFromList(this);
+		// With nothing to hit, the firework only goes back to the pool.
+		if (target == null)
+		{
+			ReturnToPool(false);
+			yield break;
+		}
 		GameInstanceBehaviour.Instance.FireworksFlying.Add(this);
 
 		FlyToTarget(target);

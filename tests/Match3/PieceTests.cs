@@ -150,4 +150,23 @@ public class PieceTests : Match3Scene
         Assert.False(firework.gameObject.activeSelf);
         Assert.Empty(game.FireworksFlying);
     }
+
+    [Theory] // M4: with fewer targets than it fires (none for a lone firework), a firework hits those there are and goes back to the pool.
+    [InlineData(false, 0)]
+    [InlineData(true, 1)]
+    [InlineData(true, 2)]
+    public void FireworkWithTooFewTargetsHitsThoseAndIsPooled(bool pack, int others)
+    {
+        Board<BoardBehaviours>(others + 1, 1, (int)GameMode.Type.CLASSIC);
+        FireworksBehaviour firework = (FireworksBehaviour)PoolController.Instance.getFromPool(Prefab<FireworksBehaviour>("prefabs/puzzle/fireworks"), board.transform);
+        firework.initFireworks(5, 0, 0, pack, float.MinValue);
+        Place(firework, 0, 0);
+        CandyBehaviour[] pieces = Enumerable.Range(1, others).Select(col => Piece<CandyBehaviour>(col, col, 0)).ToArray();
+        firework.hit();
+        RunSeconds(4f);
+        Assert.All(pieces, piece => Assert.NotEqual(State.NORMAL, piece.state));
+        Assert.Equal(0, board.numOfFireworks);
+        Assert.Empty(game.FireworksFlying);
+        Assert.False(firework.gameObject.activeSelf);
+    }
 }

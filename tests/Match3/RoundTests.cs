@@ -62,6 +62,7 @@ public class RoundTests : Match3Scene
     [InlineData(1, 8, 2, 2, 8f / 15, 2)]
     [InlineData(15, 70, 3, 16, 5f / 85, 16)]
     [InlineData(16, 80, 1, 16, 1f, 0)]
+    [InlineData(1, 8, 0, 1, 8f / 10, 0)] // no star: the bar still goes
     public void EndProgressAddsStarsAndLevelsUp(int level, int exp, int stars, int endLevel, float bar, int reached)
     {
         List<object> earned = new List<object>(), collectedStars = new List<object>();

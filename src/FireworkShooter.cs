@@ -59,8 +59,8 @@ public class FireworkShooter : MonoBehaviour
 	}
 
 	public void Init(int numberShooter){
-		this.gameObject.SetActive (true);
 		TimeToShoot = (float) numberShooter;
+		this.gameObject.SetActive (true);
 	}
 
 	IEnumerator Shooter(){

@@ -27,6 +27,9 @@ public class XmasPopup : MonoBehaviour
     [SerializeField] private Text rewardTitle;
     [SerializeField] private Text timeLeftTile;
 
+    // The timed OutBoard that Init or Close started, so that a later one can stop it.
+    private Coroutine outBoardRoutine;
+
     public void OnEnable()
     {
         // The board starts at scale zero on every enable, so it always pops in.
@@ -36,8 +39,9 @@ public class XmasPopup : MonoBehaviour
 
     public void Close()
     {
-        StopCoroutine(OutBoard(0));
-        StartCoroutine(OutBoard(0));
+        if (outBoardRoutine != null)
+            StopCoroutine(outBoardRoutine);
+        outBoardRoutine = StartCoroutine(OutBoard(0));
     }
 
     public void Init(float currentFinishMission, float NumberOfMission, float timeOut = 5)
@@ -67,8 +71,9 @@ public class XmasPopup : MonoBehaviour
         }
         else
         {
-            StopCoroutine(OutBoard(timeOut));
-            StartCoroutine(OutBoard(timeOut));
+            if (outBoardRoutine != null)
+                StopCoroutine(outBoardRoutine);
+            outBoardRoutine = StartCoroutine(OutBoard(timeOut));
         }
     }
 
@@ -91,7 +96,8 @@ public class XmasPopup : MonoBehaviour
             yield return new WaitForSeconds(1f);
         }
 
-        StopCoroutine(OutBoard(0));
+        if (outBoardRoutine != null)
+            StopCoroutine(outBoardRoutine);
         StartCoroutine(OutBoard());
         yield return new WaitForSeconds(0.5f);
         // Fireworks wait until the unbox sequence reports done. They also go ahead if UnboxReward
@@ -149,17 +155,17 @@ public class XmasPopup : MonoBehaviour
             return;
         }
 
-        float currentMonth = Mathf.Clamp(Month - DateTime.Now.Month, 0, 13);
+        float currentMonth = Month - DateTime.Now.Month;
         if (currentMonth > 0)
         {
-            // With Hour below 1, Hour - 1 is an invalid hour and this constructor throws.
+            // One hour before Hour on the end day; an end Hour of 0 falls in the day before.
             var endDateTime = new DateTime(
                 DateTime.Now.Year,
                 Month,
                 Day,
-                Hour - 1,
+                0,
                 1,
-                1);
+                1).AddHours(Hour - 1);
             var dayLeft = (endDateTime - DateTime.Now).Days;
             timeLeftTile.text = string.Format(
                 Singleton<GameText>.Instance.TEXT_XMAS_MISSION_DAYS_LEFT,
@@ -172,6 +178,7 @@ public class XmasPopup : MonoBehaviour
             timeLeftTile.text = "Expired!";
             CompletedPopUp();
             OnExpried();
+            return;
         }
 
         float currentDay = Day - DateTime.Now.Day;

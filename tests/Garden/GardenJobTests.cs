@@ -111,6 +111,16 @@ public class GardenJobTests : GardenTest
         Assert.False(Sim.nightFade.gameObject.activeSelf);
     }
 
+    [Fact] // Init's shot count holds for the run it starts: two shots end well before twenty would.
+    public void FireworksInitSetsTheShots()
+    {
+        LoadGarden();
+        FireworkShooter shooter = GlobalObjectPool.Instance.getFromPool(GlobalObjectPool.objectsIndex.fireworkShooter, false).GetComponent<FireworkShooter>();
+        shooter.Init(2);
+        RunSeconds(8f);
+        Assert.False(shooter.gameObject.activeSelf);
+    }
+
     DialogFreeCatBehaviour MakeFreeStuff()
     {
         DialogFreeCatBehaviour dialog = Make<DialogFreeCatBehaviour>();
@@ -222,6 +232,21 @@ public class GardenJobTests : GardenTest
         Assert.False(((Transform)Field(xmas, "CanvasPanel")).gameObject.activeSelf);
     }
 
+    [Fact] // Close drops the board's time out: the boxes of a later completion open only after its gifts show.
+    public void XmasCloseDropsTheTimeOut()
+    {
+        LoadGarden();
+        XmasPopup xmas = MakeXmas(1, 1, 1);
+        xmas.Init(3, 5, 2);
+        xmas.Close();
+        RunSeconds(1f);
+        xmas.Init(5, 5);
+        RunSeconds(1.5f);
+        Assert.False(Sim.IsShowingUnbox);
+        RunSeconds(1f);
+        Assert.True(Sim.IsShowingUnbox);
+    }
+
     [Fact] // All missions done: completion is saved, two legendary boxes are granted and opened, fireworks follow.
     public void XmasCompletionGrantsAndOpensBoxes()
     {
@@ -260,15 +285,17 @@ public class GardenJobTests : GardenTest
         Assert.Equal(shown, ((Text)Field(xmas, "timeLeftTile")).text);
     }
 
-    [Fact] // Past its end the event expires: saved as done and expired, special missions cleared, mission popup closed.
-    public void XmasExpires()
+    [Theory] // Past its end (day or month) the event expires: saved as done and expired, special missions cleared, mission popup closed.
+    [InlineData(0, -1)]
+    [InlineData(-1, 1)]
+    public void XmasExpires(int months, int days)
     {
         Prefab<MissionHud>(GameConsts.DEFAULT_PREFAB_DIALOG_MORE_MISSION);
         MissionValue.currentSpecialMissionActive.Add(new SpecialMissionItems());
         PlayerData.Current.WaitingForSpecialClaimMission.Add(new SpecialMissionItems());
         Make<ActionMission>().DoShowPopup();
         DateTime now = DateTime.Now;
-        XmasPopup xmas = MakeXmas(now.Month, now.Day - 1, now.Hour);
+        XmasPopup xmas = MakeXmas(now.Month + months, now.Day + days, now.Hour);
         xmas.UpdateTime();
         Assert.Equal("Expired!", ((Text)Field(xmas, "timeLeftTile")).text);
         Assert.Empty(MissionValue.currentSpecialMissionActive);

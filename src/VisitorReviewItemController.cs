@@ -94,7 +94,7 @@ public class VisitorReviewItemController : MonoBehaviour
         {
             imgAvatar.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0, 0));
         }
-
+        www.Dispose();
     }
 
     public void OnTouchAddFriend()

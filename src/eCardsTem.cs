@@ -27,7 +27,7 @@ public class eCardsTem : MonoBehaviour {
 
     /// <summary>
     /// A release counts as a tap only if the drag before it lasted 0.2 s or less. Both counters
-    /// reset on every release.
+    /// reset on every press and every release.
     /// </summary>
     public void OnMouseUpAsButton()
     {
@@ -36,6 +36,12 @@ public class eCardsTem : MonoBehaviour {
             _animator.Play("Pressed");
             eCardsManager.Instance.DoSelectCard(this);
         }
+        _timeCount = 0;
+        _isDragging = false;
+    }
+
+    void OnMouseDown()
+    {
         _timeCount = 0;
         _isDragging = false;
     }

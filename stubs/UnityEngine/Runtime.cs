@@ -171,7 +171,7 @@ namespace UnityEngine
     }
 
     // No network here: a WWW finishes on a later frame with an error, unless a Texture2D was registered as a resource under its url.
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         readonly int frame;
         readonly Texture2D found;
@@ -186,6 +186,7 @@ namespace UnityEngine
         public override bool keepWaiting => !isDone;
         public string error => !isDone ? null : found != null ? null : "Cannot resolve destination host";
         public Texture2D texture => isDone && found != null ? found : new Texture2D(8, 8);
+        public void Dispose() { }
     }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]

@@ -23,16 +23,7 @@ public class ButtonBehaviour : SpineAnimationBehaviour {
 	}
 
 	void Update () {
-		// This fires for a press anywhere on screen and ignores IsTouchable. The OnMouse handlers
-		// fire only over this object's collider.
-		if (Input.GetMouseButtonDown (0)) {
-			switchState (State.PRESS);
-			OnTouchEvent.Invoke ();
-		}
-		if (Input.GetMouseButtonUp (0)) {
-			switchState (State.RELEASE);
-			OnReleaseEvent.Invoke ();
-		}
+		// Presses come only through the OnMouse handlers, which fire over this object's collider.
 		// The release animation plays once and then falls back to the looping idle.
 		if (state == State.RELEASE) {
 			if (IsEndOfAnimation ()) {

@@ -83,6 +83,7 @@ public class NewLoadingScreenBehaviour : Singleton<NewLoadingScreenBehaviour>
     {
         sticker.gameObject.SetActive(false);
         tutorialObj.SetActive(false);
+        tutorialForBakingMode.gameObject.SetActive(false);
         txtFunfact.gameObject.SetActive(false);
         CrossPromo.gameObject.SetActive(true);
         // The cross-promotion always uses listColor[3], so listColor needs at least four entries.
@@ -291,6 +292,7 @@ public class NewLoadingScreenBehaviour : Singleton<NewLoadingScreenBehaviour>
     private void ShowTutorialForBakingMode()
     {
         tutorialObj.SetActive(false);
+        CrossPromo.gameObject.SetActive(false);
         tutorialForBakingMode.gameObject.SetActive(true);
         sticker.gameObject.SetActive(false);
         txtFunfact.gameObject.SetActive(false);

@@ -61,21 +61,31 @@ public class SmallBehaviourTests : GameTest
         button.OnReleaseEvent.AddListener(() => released++);
         EngineHost.Run(1);
 
-        EngineHost.SetPointer(Vector3.zero, true);
-        EngineHost.Run(1);
+        Press(button, true); // a tap on the button: the pointer and the collider's messages
         Assert.Equal(("Button_Press", 1, 0), (Anim(button), touched, released));
-        EngineHost.SetPointer(Vector3.zero, false);
-        EngineHost.Run(1);
+        Press(button, false);
         Assert.Equal(("Button_Release", 1, 1), (Anim(button), touched, released));
         RunSeconds(1.2f);
         Assert.Equal("Button_Idle", Anim(button));
 
+        Press(null, true); // a press elsewhere on screen reaches no handler
+        Press(null, false);
+        Assert.Equal(("Button_Idle", 1, 1), (Anim(button), touched, released));
+
         button.disableTouch(); // the collider's press is ignored
-        button.SendMessage("OnMouseDown");
+        Press(button, true);
         Assert.Equal(("Button_Idle", 1), (Anim(button), touched));
         button.enableTouch();
         button.SendMessage("OnMouseDown");
         Assert.Equal(("Button_Press", 2), (Anim(button), touched));
+    }
+
+    // The pointer goes down or up for the next frame; over a button the host also sends its OnMouse message.
+    static void Press(ButtonBehaviour button, bool down)
+    {
+        EngineHost.SetPointer(Vector3.zero, down);
+        button?.SendMessage(down ? "OnMouseDown" : "OnMouseUp");
+        EngineHost.Run(1);
     }
 
     static string Anim(ButtonBehaviour button)

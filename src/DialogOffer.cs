@@ -437,6 +437,16 @@ public class DialogOffer : Dialog
 
                     AppManager.ShowAlert(Singleton<GameText>.Instance.TEXT_DIALOG_NOT_ENOUGH_COIN_TITLE, Singleton<GameText>.Instance.TEXT_DIALOG_NOT_ENOUGH_COIN_DESC, () =>
                     {
+                        // In a match the shop opens over the board.
+                        if (GameUtils.IsInMatch3Scene())
+                        {
+                            MonoSingleton<GameInstanceBehaviour>.Instance.OpenShop(OpenShopTo.Match3Coin, () =>
+                            {
+                                _buyButton.interactable = true;
+                                CloseButton.interactable = true;
+                            });
+                            return;
+                        }
                         MonoSingleton<SimulationInstanceBehaviour>.Instance.OpenShop(OpenShopTo.Coin, () =>
                         {
                             _buyButton.interactable = true;
@@ -477,6 +487,16 @@ public class DialogOffer : Dialog
 
                     AppManager.ShowAlert(Singleton<GameText>.Instance.TEXT_DIALOG_NOT_ENOUGH_DIAMOND_TITLE, Singleton<GameText>.Instance.TEXT_DIALOG_NOT_ENOUGH_DIAMOND_DESC, () =>
                     {
+                        // In a match the shop opens over the board.
+                        if (GameUtils.IsInMatch3Scene())
+                        {
+                            MonoSingleton<GameInstanceBehaviour>.Instance.OpenShop(OpenShopTo.Match3Diamonds, () =>
+                            {
+                                _buyButton.interactable = true;
+                                CloseButton.interactable = true;
+                            });
+                            return;
+                        }
                         MonoSingleton<SimulationInstanceBehaviour>.Instance.OpenShop(OpenShopTo.Diamond, () =>
                         {
                             _buyButton.interactable = true;

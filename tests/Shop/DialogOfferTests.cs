@@ -73,17 +73,37 @@ public class DialogOfferTests : ShopTest
         Assert.Empty(GameConsts.UsedLocalOffer);
     }
 
-    [Fact] // a bad more-turns offer in a match goes, and the more-turns popup comes back
-    public void BadMoreTurnsOfferInAMatchShowsThePopupAgain()
+    // State_Game with the app, the store, the hidden shop and the dialogs, loaded as the game loads a scene.
+    void LoadMatch()
     {
         EngineHost.RegisterScene(GameConsts.DEFAULT_SCENE_GAME_NAME, () =>
         {
             Scene();
-            Make<GameInstanceBehaviour>();
+            GameInstanceBehaviour game = Make<GameInstanceBehaviour>();
+            game.GamePlayCamera = Make<Camera>("game");
+            game.ShopCamera = Make<Camera>("shopCamera");
+            game.resourceHUD = new GameObject("hud");
+            game.black = Make<BlackOverlayBehaviour>();
+            game.shop = Shop;
             Make<BoardBehaviours>();
         });
         UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(GameConsts.DEFAULT_SCENE_GAME_NAME);
         EngineHost.Run(2);
+    }
+
+    [Fact] // in a match, a bad more-turns offer goes and the more-turns popup comes back; too few coins opens the shop over the board
+    public void OffersInAMatchStayInTheMatch()
+    {
+        LoadMatch();
+        DialogOffer low = Show("COIN/500_Spring_BUNDLE_2_x_0_2_COIN,a,300_DIAMOND,b,5");
+        low.OnTouchBuyButton();
+        UnityEngine.Object.FindObjectOfType<DialogAlert>().OkButton.onClick.Invoke();
+        RunSeconds(0.5f);
+        Assert.True(Shop.IsShopOpening);
+        Assert.False(GameInstanceBehaviour.Instance.GamePlayCamera.enabled);
+        Shop.CloseShop();
+        Assert.True(low.CloseButton.interactable);
+        UnityEngine.Object.Destroy(low.gameObject);
         Dialog<Dialog>(GameConsts.DEFAULT_PREFAB_DIALOG_MORE_TURN);
         DialogOffer d = Show("COIN/500_Spring", true);
         EngineHost.Run(1);

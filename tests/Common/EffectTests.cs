@@ -25,7 +25,7 @@ public class EffectTests : GameTest
         return prefab;
     }
 
-    [Theory] // E1: flies the curve to its target, then goes back to the pool of its type, once.
+    [Theory] // flies the curve to its target, then goes back to the pool of its type, once.
     [InlineData(TypeEffect.Fish, Index.fish)]
     [InlineData(TypeEffect.Diamonds, Index.diamondFly)]
     [InlineData(TypeEffect.Coin, Index.coinFly)]
@@ -53,7 +53,7 @@ public class EffectTests : GameTest
         Assert.NotSame(obj, pool.getFromPool(index));
     }
 
-    [Fact] // E3: back to the pool after its time; a timer from an earlier use never fires.
+    [Fact] // back to the pool after its time; a timer from an earlier use never fires.
     public void ReturnToThePoolReturnsAfterItsTimeOnly()
     {
         GlobalObjectPool pool = Pool(i =>
@@ -74,7 +74,7 @@ public class EffectTests : GameTest
         Assert.NotSame(star, pool.getFromPool(Index.starFire));
     }
 
-    [Theory] // E2: moves by its strength in its direction and fades out, then back to the fade pool.
+    [Theory] // moves by its strength in its direction and fades out, then back to the fade pool.
     [InlineData(FlyAndFade.Direction.Up, 0f, 12f)]
     [InlineData(FlyAndFade.Direction.Left, -10f, 2f)]
     public void FlyAndFadeMovesFadesAndGoesBackToTheFadePool(FlyAndFade.Direction direction, float x, float y)

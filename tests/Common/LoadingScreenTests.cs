@@ -37,7 +37,7 @@ public class LoadingScreenTests : GameTest
         EngineHost.Run(3);
     }
 
-    [Theory] // E10: the overlay fades in, the game goes through State_Empty to the scene, and fades out.
+    [Theory] // the overlay fades in, the game goes through State_Empty to the scene, and fades out.
     [InlineData("State_Simulation", "State_Game", false)]
     [InlineData("State_Simulation", "State_Simulation_Sky", true)]
     [InlineData("State_Game", "State_Simulation", false)]

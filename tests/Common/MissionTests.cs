@@ -8,7 +8,7 @@ public class MissionTests : GameTest
         return MissionValue.GetMissionTime(new MissionItems { misionType = type });
     }
 
-    [Fact] // A1: posted events reach the mission tracker and are read back by mission type.
+    [Fact] // posted events reach the mission tracker and are read back by mission type.
     public void GetMissionTimeCountsPostedEventsByType()
     {
         EventDispatcher.Instance.PostEvent(EventID.OnTookPhoto, MissionValue.TookPhotoType.SleepingCat);

@@ -9,7 +9,7 @@ using Xunit;
 
 public class SmallBehaviourTests : GameTest
 {
-    [Theory] // E4: one clip each frame the particle count grows (the first frame needs more than 10), when sound is on.
+    [Theory] // one clip each frame the particle count grows (the first frame needs more than 10), when sound is on.
     [InlineData(true, 3)]
     [InlineData(false, 0)]
     public void SoundParticlePlaysAClipWhenParticlesGrow(bool soundOn, int clips)
@@ -27,7 +27,7 @@ public class SmallBehaviourTests : GameTest
         Assert.Equal(clips, sound.sound.playedClips.Count);
     }
 
-    [Theory] // E6: types, one letter every 0.1 s, a text of its list or a localized fun fact.
+    [Theory] // types, one letter every 0.1 s, a text of its list or a localized fun fact.
     [InlineData(0)]
     [InlineData(500)]
     public void TextRandomTypesAListTextOrAFunFact(int listTexts)
@@ -51,7 +51,7 @@ public class SmallBehaviourTests : GameTest
         Assert.Equal(listTexts > 0, typed == "Meow!");
     }
 
-    [Fact] // E7: a press plays Button_Press and raises OnTouchEvent; a release plays Button_Release, then idle.
+    [Fact] // a press plays Button_Press and raises OnTouchEvent; a release plays Button_Release, then idle.
     public void ButtonPlaysPressAndReleaseAndRaisesItsEvents()
     {
         ButtonBehaviour button = Make<ButtonBehaviour>();

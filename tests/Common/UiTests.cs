@@ -4,7 +4,7 @@ using Xunit;
 
 public class UiTests : GameTest
 {
-    [Theory] // E5: layers follow the camera's x; with ParalaxDistance, layers 20 or more away stay.
+    [Theory] // layers follow the camera's x; with ParalaxDistance, layers 20 or more away stay.
     [InlineData(false, 1f)]
     [InlineData(true, 0f)]
     public void ParalaxLayersFollowTheCameraX(bool distance, float farMove)
@@ -43,7 +43,7 @@ public class UiTests : GameTest
         return tab;
     }
 
-    [Fact] // E8: touching the closed tab opens it and closes the other, which goes behind it.
+    [Fact] // touching the closed tab opens it and closes the other, which goes behind it.
     public void TabButtonsKeepOneOfThePairOn()
     {
         Transform bar = new GameObject("bar").transform;
@@ -83,7 +83,7 @@ public class UiTests : GameTest
         return dialog;
     }
 
-    [Theory] // E9: title, message and OK text by type; OK runs its action once the dialog has gone.
+    [Theory] // title, message and OK text by type; OK runs its action once the dialog has gone.
     [InlineData("GAMEUPDATE", "update", "ok")]
     [InlineData(" URL ", "CHECK IT OUT", "ok")]
     [InlineData("NEWS", "dialog ok", "close")]

@@ -4,7 +4,7 @@ using Xunit;
 
 public class GardenFeedTests : GardenTest
 {
-    [Fact] // G1: a drag of 30 fish dropped on open ground places a bowl, saved with the fish left.
+    [Fact] // a drag of 30 fish dropped on open ground places a bowl, saved with the fish left.
     public void FoodDroppedOnGroundPlacesABowl()
     {
         PlayerData.Current.fish = 70;
@@ -80,7 +80,7 @@ public class GardenFeedTests : GardenTest
         Assert.Equal(DressingRoomBehaviour.DressingRoomState.Disappear, DressingRoomBehaviour.Instance.state);
     }
 
-    [Fact] // G2: saved bowls come back with the scene; an eaten-up bowl leaves the save and the scene.
+    [Fact] // saved bowls come back with the scene; an eaten-up bowl leaves the save and the scene.
     public void SavedBowlsComeBackAndEmptyOnesGo()
     {
         PlayerData.Current.fishBowls.Add(new FishBowlProp { NumOfFood = 20, PosX = 1, PosY = 4, PosZ = 5, GardenIndex = 1 });

@@ -8,7 +8,7 @@ using Xunit;
 
 public class GardenJobTests : GardenTest
 {
-    [Theory] // G3: each cat in the photo counts by its state, and once more when giant.
+    [Theory] // each cat in the photo counts by its state, and once more when giant.
     [InlineData(MeowState.Sleep, false, 1)]
     [InlineData(MeowState.Starving, false, 1)]
     [InlineData(MeowState.Sit, false, 0)]
@@ -29,7 +29,7 @@ public class GardenJobTests : GardenTest
         Assert.Equal(counted, MissionValue.GetMissionTime(new MissionItems { misionType = MissionsType.TookPhotos }));
     }
 
-    [Fact] // G4: a tap on the mission board opens the mission popup; a dirty cat's animation makes it beg.
+    [Fact] // a tap on the mission board opens the mission popup; a dirty cat's animation makes it beg.
     public void MissionBoardOpensPopupAndDirtyCatBegs()
     {
         Prefab<MissionHud>(GameConsts.DEFAULT_PREFAB_DIALOG_MORE_MISSION);
@@ -58,7 +58,7 @@ public class GardenJobTests : GardenTest
         });
     }
 
-    [Fact] // G5: the tap opens the garden picker over a hidden UI, saves the tap, and the UI comes back on close.
+    [Fact] // the tap opens the garden picker over a hidden UI, saves the tap, and the UI comes back on close.
     public void GardenChangeOpensPickerAndShowsUIOnClose()
     {
         Prefab<DialogGarden>(GameConsts.DEFAULT_PREFAB_DIALOG_GARDEN);
@@ -89,7 +89,7 @@ public class GardenJobTests : GardenTest
         Assert.Equal(shown, change.TalkChat.gameObject.activeSelf);
     }
 
-    [Fact] // G6: fireworks take three systems, darken the garden, shoot on the animation's event, then go back to the pool.
+    [Fact] // fireworks take three systems, darken the garden, shoot on the animation's event, then go back to the pool.
     public void FireworksShootAndGoBackToThePool()
     {
         LoadGarden();
@@ -133,7 +133,7 @@ public class GardenJobTests : GardenTest
         return dialog;
     }
 
-    [Theory] // G7: the free stuff shows its kind and, on close, is given and saved.
+    [Theory] // the free stuff shows its kind and, on close, is given and saved.
     [InlineData("COIN", "coin", 50, 0, 0)]
     [InlineData("DIAMOND", "diamond", 0, 50, 0)]
     [InlineData("FISH", "fish", 0, 0, 50)]
@@ -170,7 +170,7 @@ public class GardenJobTests : GardenTest
         Assert.Throws<FormatException>(() => dialog.Setup(new Dictionary<string, string> { { "REWARD_TYPE", "COIN" }, { "QUANTITY", "many" } }));
     }
 
-    [Theory] // G8: the language is kept, the scene's texts reload, and the social SDK gets its code.
+    [Theory] // the language is kept, the scene's texts reload, and the social SDK gets its code.
     [InlineData("ar", "en")]
     [InlineData("vi", "en")]
     [InlineData("zh-CHT", "zh-Hant")]
@@ -218,7 +218,7 @@ public class GardenJobTests : GardenTest
         });
     }
 
-    [Fact] // G9: progress shows, then the board goes after its time out.
+    [Fact] // progress shows, then the board goes after its time out.
     public void XmasBoardShowsProgress()
     {
         LoadGarden();
@@ -310,7 +310,7 @@ public class GardenJobTests : GardenTest
         Assert.Equal("Expired!", ((Text)Field(xmas, "timeLeftTile")).text);
     }
 
-    [Theory] // G10: the visit tutorial hides the UI; closing shows it, runs onCloseTut, and saves the flag only when toggled.
+    [Theory] // the visit tutorial hides the UI; closing shows it, runs onCloseTut, and saves the flag only when toggled.
     [InlineData(true, 1)]
     [InlineData(false, 0)]
     public void VisitTutorialSavesFlagOnlyWhenToggled(bool toggled, int saved)

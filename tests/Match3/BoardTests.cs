@@ -7,7 +7,7 @@ namespace Match3;
 
 public class BoardTests : Match3Scene
 {
-    [Fact] // M1: a swipe that lines up three hits the line and spends a turn; the rest falls, new candies fall in.
+    [Fact] // a swipe that lines up three hits the line and spends a turn; the rest falls, new candies fall in.
     public void SwipeLiningUpThreeHitsTheLine()
     {
         CandyBehaviour[] p = Grid(3, 1, 0, 2,

@@ -7,7 +7,7 @@ namespace Match3;
 
 public class CandyTests : Match3Scene
 {
-    [Theory] // M2: a candy falls past holes into the lowest free cell and lands; -1 (taken) and -2 (only holes) stop it.
+    [Theory] // a candy falls past holes into the lowest free cell and lands; -1 (taken) and -2 (only holes) stop it.
     [InlineData(2, -1, 4)]
     [InlineData(2, 3, 1)]
     [InlineData(3, -1, 2)]
@@ -26,7 +26,7 @@ public class CandyTests : Match3Scene
         Assert.Equal(State.NORMAL, candy.state);
     }
 
-    [Fact] // M2: a hit candy is knocked off the board into the pool; a fish flies to the fish counter.
+    [Fact] // a hit candy is knocked off the board into the pool; a fish flies to the fish counter.
     public void HitCandyIsKnockedOffOrAFishFliesToItsCounter()
     {
         Board<BoardBehaviours>(2, 1, (int)GameMode.Type.CLASSIC);
@@ -48,7 +48,7 @@ public class CandyTests : Match3Scene
         Assert.Same(candy, PoolController.Instance.getFromPool(Prefab<CandyBehaviour>("prefabs/puzzle/CandyBehaviour"), board.transform));
     }
 
-    [Theory] // M2: a powered candy is exploded by the board: 2 its row, 3 its column, 4 the square, 5 all of its id.
+    [Theory] // a powered candy is exploded by the board: 2 its row, 3 its column, 4 the square, 5 all of its id.
     [InlineData(2, "0,0 1,0 2,0")]
     [InlineData(3, "0,0 0,1 0,2")]
     [InlineData(4, "0,0 1,0 0,1 1,1")]
@@ -78,7 +78,7 @@ public class CandyTests : Match3Scene
         Assert.False(pieces[0].gameObject.activeSelf);
     }
 
-    [Fact] // M2: a hit breaks a candy's bento and the candy stays; reveal makes it special and tells the missions.
+    [Fact] // a hit breaks a candy's bento and the candy stays; reveal makes it special and tells the missions.
     public void HitBreaksTheBentoAndRevealMakesASpecial()
     {
         Board<BoardBehaviours>(1, 1, (int)GameMode.Type.CLASSIC);

@@ -8,7 +8,7 @@ namespace Match3;
 
 public class PieceTests : Match3Scene
 {
-    [Theory] // M3: an ice cube blocks its piece and loses a level a hit; at 0 it goes and frees the piece (a cupcake stays blocked).
+    [Theory] // an ice cube blocks its piece and loses a level a hit; at 0 it goes and frees the piece (a cupcake stays blocked).
     [InlineData(1, false)]
     [InlineData(3, false)]
     [InlineData(6, false)]
@@ -45,7 +45,7 @@ public class PieceTests : Match3Scene
         }
     }
 
-    [Theory] // M4: a hit firework flies to the target of its mode's first priority and hits it; a pack fires three by priority.
+    [Theory] // a hit firework flies to the target of its mode's first priority and hits it; a pack fires three by priority.
     [InlineData(GameMode.Type.CLASSIC, false, "fish", 0)]
     [InlineData(GameMode.Type.LOCKET, false, "bento", 0)]
     [InlineData(GameMode.Type.BAKING, false, "z", 0)]
@@ -87,7 +87,7 @@ public class PieceTests : Match3Scene
         Assert.False(firework.gameObject.activeSelf);
     }
 
-    [Theory] // M5: a gift falls as one, is freed where it can fall no further (bottom, or a hole without room below), flies to its counter.
+    [Theory] // a gift falls as one, is freed where it can fall no further (bottom, or a hole without room below), flies to its counter.
     [InlineData(1, 3, -1, 2)]
     [InlineData(2, 4, -1, 3)]
     [InlineData(3, 5, -1, 4)]
@@ -151,7 +151,7 @@ public class PieceTests : Match3Scene
         Assert.Empty(game.FireworksFlying);
     }
 
-    [Theory] // M4: with fewer targets than it fires (none for a lone firework), a firework hits those there are and goes back to the pool.
+    [Theory] // with fewer targets than it fires (none for a lone firework), a firework hits those there are and goes back to the pool.
     [InlineData(false, 0)]
     [InlineData(true, 1)]
     [InlineData(true, 2)]

@@ -9,7 +9,7 @@ namespace Match3;
 
 public class RoundTests : Match3Scene
 {
-    [Fact] // M6: a bear climbs a row a turn, leaves at the top for the more-turns popup; bought turns drop it; a hit collects it.
+    [Fact] // a bear climbs a row a turn, leaves at the top for the more-turns popup; bought turns drop it; a hit collects it.
     public void GummyBearClimbsLeavesAndIsCollected()
     {
         BoardBakingBehaviour baking = Board<BoardBakingBehaviour>(1, 3, (int)GameMode.Type.BAKING);
@@ -58,7 +58,7 @@ public class RoundTests : Match3Scene
         return go.AddComponent<T>();
     }
 
-    [Theory] // M7: stars fly into the bar, 5 points each; a full bar levels up and the overflow goes on, up to level 16.
+    [Theory] // stars fly into the bar, 5 points each; a full bar levels up and the overflow goes on, up to level 16.
     [InlineData(1, 8, 2, 2, 8f / 15, 2)]
     [InlineData(15, 70, 3, 16, 5f / 85, 16)]
     [InlineData(16, 80, 1, 16, 1f, 0)]
@@ -127,7 +127,7 @@ public class RoundTests : Match3Scene
         Assert.Equal((2, 5), (PlayerData.Current.level, PlayerData.Current.exp));
     }
 
-    [Fact] // M9: the round's figures under their analytics names, with the map id taken when the round starts.
+    [Fact] // the round's figures under their analytics names, with the map id taken when the round starts.
     public void AnalyticsPropNamesTheRoundsFigures()
     {
         GameModel.Instance.mapId = "map12";

@@ -14,7 +14,7 @@ public class AdsTests : GameTest
         return ads;
     }
 
-    [Fact] // S4: a rewarded ad rewards when it closes, counts toward the caps and is loaded again
+    [Fact] // a rewarded ad rewards when it closes, counts toward the caps and is loaded again
     public void RewardedAdRewardsOnCloseCountsAndReloads()
     {
         AdsManager ads = Ads();

@@ -10,7 +10,7 @@ public class ClothSortTests : GameTest
         return new ClothShopItem { mID = id, mType = "Head", mUnlockLevel = level, mRate = rate, Featured = featured };
     }
 
-    [Fact] // S2: owned (a count above 0) first, then featured, then lower unlock level, then lower rarity
+    [Fact] // owned (a count above 0) first, then featured, then lower unlock level, then lower rarity
     public void ClothesSortByTheFourKeys()
     {
         PlayerData.Current.cloths["Head"]["owned"] = 1; // a new player has a list for each shop type

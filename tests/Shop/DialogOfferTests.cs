@@ -29,7 +29,7 @@ public class DialogOfferTests : ShopTest
         return d;
     }
 
-    [Fact] // S3: a coin offer shows its parts; buying takes the coins, grants, thanks, and the garden's UI returns
+    [Fact] // a coin offer shows its parts; buying takes the coins, grants, thanks, and the garden's UI returns
     public void CoinOfferIsBoughtAndTheGardenComesBack()
     {
         LoadShopGarden();

@@ -30,7 +30,7 @@ public class EventBarTests : GameTest
         return UnityEngine.Object.Instantiate(prefab).GetComponent<EventProcessBehaviour>();
     }
 
-    [Fact] // S5: gift markers along the bar, the fill, then a collect that counts up, clamped to the target
+    [Fact] // gift markers along the bar, the fill, then a collect that counts up, clamped to the target
     public void BarPlacesGiftsAndCollectsUpToTheTarget()
     {
         LiveOpsStore.Reset();

@@ -48,7 +48,7 @@ public class PowerUpShopTests : ShopTest
         Game.OpenShop(OpenShopTo.Match3Angle, null);
     }
 
-    [Fact] // M8: diamonds buy a bundle of the shop's power-up: counted, shown flying, saved
+    [Fact] // diamonds buy a bundle of the shop's power-up: counted, shown flying, saved
     public void DiamondsBuyPowerUps()
     {
         PlayerData.Current.diamond = 20;

@@ -6,7 +6,7 @@ namespace Shop;
 
 public class ShopManagerTests : ShopTest
 {
-    [Fact] // S1: the HUD's coin button opens the shop at the coins; its day is drawn; buy buttons jump; close restores
+    [Fact] // the HUD's coin button opens the shop at the coins; its day is drawn; buy buttons jump; close restores
     public void HudButtonOpensTheShopAtCoinsAndCloseRestoresTheGarden()
     {
         LoadShopGarden();

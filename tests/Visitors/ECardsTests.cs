@@ -57,7 +57,7 @@ public class ECardsTests : VisitorScene
         return cards.UIGridLayout.transform.GetChild(i).GetComponent<eCardsTem>();
     }
 
-    [Theory] // V3: a tapped card opens on the share board; its share saves the captured card as share<n>.png and hands it to the share sheet, with the caption or the card's default text.
+    [Theory] // a tapped card opens on the share board; its share saves the captured card as share<n>.png and hands it to the share sheet, with the caption or the card's default text.
     [InlineData("Happy day", 3, "Happy day")]
     [InlineData("", 0, "Meow")]
     public void SharingACard(string caption, int numofshare, string shown)

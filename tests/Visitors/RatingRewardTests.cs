@@ -5,7 +5,7 @@ namespace Visitors;
 
 public class RatingRewardTests : VisitorScene
 {
-    [Fact] // V2: a new player's week gets the goals and rewards of the shipped config and a deadline ahead.
+    [Fact] // a new player's week gets the goals and rewards of the shipped config and a deadline ahead.
     public void RatingRewardsShowTheWeeksGoals()
     {
         VisitorDialog();

@@ -11,7 +11,7 @@ public class VisitorTests : VisitorScene
         return panel.contain.GetChild(i).GetComponent<VisitorReviewItemController>();
     }
 
-    [Fact] // V1: the panel lists the garden's reviews and adds the new visitors' ratings to the total, then hides behind the closed dialog with the new-visitor badge on.
+    [Fact] // the panel lists the garden's reviews and adds the new visitors' ratings to the total, then hides behind the closed dialog with the new-visitor badge on.
     public void VisitorPanelListsTheReviews()
     {
         PutReviews(4, 2);

@@ -10,11 +10,6 @@ public class GummyBearBehaviour : CandyBehaviour, IHitable, ISwapable, ICrossabl
 	private int currentGameTurn;
 
 	private BoardBakingBehaviour boardBaking;
-    static TweenCallback bcf;
-
-	public GummyBearBehaviour()
-	{
-	}
 
 	public void InitBear(int id, int col, int row)
 	{
@@ -42,7 +37,7 @@ public class GummyBearBehaviour : CandyBehaviour, IHitable, ISwapable, ICrossabl
 
 	public override int getCandyID()
 	{
-		return 18;
+		return (int)CandyFields.TYPEID.GUMMY;
 	}
 
 	public override void setPowerCandy(int type)
@@ -84,26 +79,26 @@ public class GummyBearBehaviour : CandyBehaviour, IHitable, ISwapable, ICrossabl
 		currentGameTurn = MonoSingleton<GameInstanceBehaviour>.Instance.getCurrentTurn();
 		if (!IsTopRow())
 		{
-			BoardObject boardObjectWithColRow = BoardInstance.getBoardObjectWithColRow(mCol, mRow - 1);
+			BoardObject above = BoardInstance.getBoardObjectWithColRow(mCol, mRow - 1);
 			// Stops when the cell above is empty or holds another bear. Only a non-blocking
 			// ISwapable is swapped.
-			if (!(boardObjectWithColRow != null) || !(boardObjectWithColRow.GetType() != typeof(GummyBearBehaviour)))
+			if (above == null || above.GetType() == typeof(GummyBearBehaviour))
 			{
 				return;
 			}
-			ISwapable component = boardObjectWithColRow.GetComponent<ISwapable>();
-			if (!boardObjectWithColRow.isBlock && component != null)
+			ISwapable swapable = above.GetComponent<ISwapable>();
+			if (!above.isBlock && swapable != null)
 			{
 				setAnim("gummybear_up", false, 0f);
 				int oldCol = mCol;
 				int oldRow = mRow;
-				int otherCol = boardObjectWithColRow.mCol;
-				int otherRow = boardObjectWithColRow.mRow;
+				int otherCol = above.mCol;
+				int otherRow = above.mRow;
 				swap(otherCol, otherRow, BoardInstance.getBoardPositionWithColRow(otherCol, otherRow));
-				component.swap(oldCol, oldRow, BoardInstance.getBoardPositionWithColRow(oldCol, oldRow));
+				swapable.swap(oldCol, oldRow, BoardInstance.getBoardPositionWithColRow(oldCol, oldRow));
 				// Both board slots are rewritten so listCandies matches the swapped positions.
-				BoardInstance.listCandies[oldCol][oldRow] = boardObjectWithColRow.gameObject;
-				BoardInstance.listCandies[otherCol][otherRow] = base.gameObject;
+				BoardInstance.listCandies[oldCol][oldRow] = above.gameObject;
+				BoardInstance.listCandies[otherCol][otherRow] = gameObject;
 			}
 			if (IsTopRow())
 			{
@@ -118,11 +113,11 @@ public class GummyBearBehaviour : CandyBehaviour, IHitable, ISwapable, ICrossabl
 
     public void MoveOutBoard()
 	{
-		Vector3 position = base.transform.position;
+		Vector3 position = transform.position;
 		position.y += BoardInstance.boardTileH + 0.1f;
 		// SetSpeedBased makes 5 a speed in units per second, not a duration. The move covers one
 		// tile plus 0.1.
-		base.transform.DOMove(position, 5f).SetSpeedBased().OnComplete(delegate
+		transform.DOMove(position, 5f).SetSpeedBased().OnComplete(delegate
 		{
 			// Only one popup coroutine runs, however many bears leave.
 			if (MonoSingleton<GameInstanceBehaviour>.Instance.showMoreTurnCoroutine == null)
@@ -137,10 +132,10 @@ public class GummyBearBehaviour : CandyBehaviour, IHitable, ISwapable, ICrossabl
 		// Hits every non-bear candy below the bear in its column.
 		for (int i = mRow + 1; i < BoardInstance.boardRow; i++)
 		{
-			CandyBehaviour candyScriptWithColRow = BoardInstance.getCandyScriptWithColRow(mCol, i);
-			if (candyScriptWithColRow != null && candyScriptWithColRow.GetType() != typeof(GummyBearBehaviour))
+			CandyBehaviour below = BoardInstance.getCandyScriptWithColRow(mCol, i);
+			if (below != null && below.GetType() != typeof(GummyBearBehaviour))
 			{
-				candyScriptWithColRow.hit();
+				below.hit();
 			}
 		}
 	}
@@ -154,10 +149,10 @@ public class GummyBearBehaviour : CandyBehaviour, IHitable, ISwapable, ICrossabl
 		{
 			return true;
 		}
-		for (int num = mRow - 1; num >= 0; num--)
+		for (int row = mRow - 1; row >= 0; row--)
 		{
-			BoardObject boardObjectWithColRow = BoardInstance.getBoardObjectWithColRow(mCol, num);
-			if (boardObjectWithColRow != null)
+			BoardObject above = BoardInstance.getBoardObjectWithColRow(mCol, row);
+			if (above != null)
 			{
 				return false;
 			}

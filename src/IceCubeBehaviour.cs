@@ -1,13 +1,12 @@
 using System.Collections;
 using UnityEngine;
-using Vector3 = UnityEngine.Vector3;
 
 /// <summary>
 /// Ice layer on a board object. It has levels 1 to 6, loses one level per hit, and is removed at 0.
 /// </summary>
 public class IceCubeBehaviour : MonoBehaviour
 {
-	private enum Status : int
+	private enum Status
 	{
 		IDLE = 0,
 		HITTING = 1,
@@ -38,8 +37,8 @@ public class IceCubeBehaviour : MonoBehaviour
 		_parent = parent;
 		_parent.isBlock = true;
 		_parent.iceCube = this;
-		base.transform.SetParent(_parent.transform);
-		base.transform.localPosition = Vector3.zero;
+		transform.SetParent(_parent.transform);
+		transform.localPosition = Vector3.zero;
 		if (lv == GameModel.Instance.TILE_TYPE_ICE_CUBE_LV1)
 		{
 			_level = 1;
@@ -103,7 +102,7 @@ public class IceCubeBehaviour : MonoBehaviour
 	private void PlayHitAnim()
 	{
 		_status = Status.HITTING;
-        Singleton<SoundController>.Instance.playSound(74);
+        Singleton<SoundController>.Instance.playSound(GameConsts.DEFAULT_SOUND_ICE_CUBE_HIT);
         // Hit animations are named from the old level to the new one; for example, a hit taking
         // level 3 to 2 plays "ice3_2".
         switch (_level)

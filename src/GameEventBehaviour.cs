@@ -62,17 +62,17 @@ public class GameEventBehaviour : MonoBehaviour {
 			{
 				if(distanceX > 0)
 				{
-					BoardBehaviours.Instance.swipe(3);
+					BoardBehaviours.Instance.swipe(GameConsts.DEFAULT_SWIPE_DIRECTION_RIGHT);
 				}else{
-					BoardBehaviours.Instance.swipe(1);
+					BoardBehaviours.Instance.swipe(GameConsts.DEFAULT_SWIPE_DIRECTION_LEFT);
 				}
 			}else
 			{
 				if(distanceY > 0)
 				{
-					BoardBehaviours.Instance.swipe(2);
+					BoardBehaviours.Instance.swipe(GameConsts.DEFAULT_SWIPE_DIRECTION_UP);
 				}else{
-					BoardBehaviours.Instance.swipe(4);
+					BoardBehaviours.Instance.swipe(GameConsts.DEFAULT_SWIPE_DIRECTION_DOWN);
 				}
 			}
 

@@ -112,7 +112,7 @@ public class CandyBehaviour : BoardObject, IHitable, ICrossable, IDownable, ISwa
             {
                 iceCube.GetHit();
             }
-            else if (GameModel.Instance.currentMode == 3)
+            else if (GameModel.Instance.currentMode == (int)GameMode.Type.BAKING)
             {
                 bakingModeHit();
             }
@@ -566,35 +566,35 @@ public class CandyBehaviour : BoardObject, IHitable, ICrossable, IDownable, ISwa
     public virtual void setPowerCandy(int type)
     {
         mPow = type;
-        if (type == 5)
+        if (type == GameConsts.DEFAULT_CANDY_SPECIAL_SPHERE)
         {
             mID = -1;
             setSkin("colorbomb");
         }
-        else if (type == 4)
+        else if (type == GameConsts.DEFAULT_CANDY_SPECIAL_SQUARE)
         {
             setSkin(currentSkin + "_cov");
         }
-        else if (type == 2)
+        else if (type == GameConsts.DEFAULT_CANDY_SPECIAL_LINE_LEFTRIGHT)
         {
             setSkin(currentSkin + "_hor");
         }
-        else if (type == 3)
+        else if (type == GameConsts.DEFAULT_CANDY_SPECIAL_LINE_TOPDOWN)
         {
             setSkin(currentSkin + "_ver");
         }
 
         skeletonAnimation.Skeleton.SetToSetupPose();
         int indexaction = -1;
-        if (type == 5)
+        if (type == GameConsts.DEFAULT_CANDY_SPECIAL_SPHERE)
         {
             indexaction = 2;
         }
-        else if (type == 4)
+        else if (type == GameConsts.DEFAULT_CANDY_SPECIAL_SQUARE)
         {
             indexaction = 1;
         }
-        else if (type == 2 || type == 3)
+        else if (type == GameConsts.DEFAULT_CANDY_SPECIAL_LINE_LEFTRIGHT || type == GameConsts.DEFAULT_CANDY_SPECIAL_LINE_TOPDOWN)
         {
             indexaction = 0;
         }
@@ -604,19 +604,19 @@ public class CandyBehaviour : BoardObject, IHitable, ICrossable, IDownable, ISwa
     public virtual void resetSkin()
     {
         // Power takes precedence over the fish flag, so a fish with a power shows the power skin.
-        if (mPow == 5)
+        if (mPow == GameConsts.DEFAULT_CANDY_SPECIAL_SPHERE)
         {
             setSkin("colorbomb");
         }
-        else if (mPow == 4)
+        else if (mPow == GameConsts.DEFAULT_CANDY_SPECIAL_SQUARE)
         {
             setSkin(currentSkin + "_cov");
         }
-        else if (mPow == 2)
+        else if (mPow == GameConsts.DEFAULT_CANDY_SPECIAL_LINE_LEFTRIGHT)
         {
             setSkin(currentSkin + "_hor");
         }
-        else if (mPow == 3)
+        else if (mPow == GameConsts.DEFAULT_CANDY_SPECIAL_LINE_TOPDOWN)
         {
             setSkin(currentSkin + "_ver");
         }
@@ -630,15 +630,15 @@ public class CandyBehaviour : BoardObject, IHitable, ICrossable, IDownable, ISwa
         }
         skeletonAnimation.Skeleton.SetToSetupPose();
         int indexaction = -1;
-        if (mPow == 5)
+        if (mPow == GameConsts.DEFAULT_CANDY_SPECIAL_SPHERE)
         {
             indexaction = 2;
         }
-        else if (mPow == 4)
+        else if (mPow == GameConsts.DEFAULT_CANDY_SPECIAL_SQUARE)
         {
             indexaction = 1;
         }
-        else if (mPow == 2 || mPow == 3)
+        else if (mPow == GameConsts.DEFAULT_CANDY_SPECIAL_LINE_LEFTRIGHT || mPow == GameConsts.DEFAULT_CANDY_SPECIAL_LINE_TOPDOWN)
         {
             indexaction = 0;
         }
@@ -1017,7 +1017,7 @@ public class CandyBehaviour : BoardObject, IHitable, ICrossable, IDownable, ISwa
         else
         {
             var desiredLocation = curvePath.CalculateBezierPoint(timecount);
-            if (GameModel.Instance.currentMode != 3)
+            if (GameModel.Instance.currentMode != (int)GameMode.Type.BAKING)
             {
                 Vector3 diff = desiredLocation - transform.position;
                 float angle = Mathf.Atan2(diff.y, diff.x) * Mathf.Rad2Deg;
@@ -1087,12 +1087,12 @@ public class CandyBehaviour : BoardObject, IHitable, ICrossable, IDownable, ISwa
 
     private void UpdateSpecialItemMission(int mID, int mPow)
     {
-        if (GameModel.Instance.currentMode == 3)
+        if (GameModel.Instance.currentMode == (int)GameMode.Type.BAKING)
         {
             return;
         }
         // The key is "id.pow", for example ID 2 with power 3 gives "2.3". Plain pieces (power 0)
-        // and mode 3 post nothing.
+        // and baking mode post nothing.
         if (mPow > 0)
             EventDispatcher.Instance.PostEvent(EventID.OnCollect, mID + "." + mPow);
     }

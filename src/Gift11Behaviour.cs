@@ -87,12 +87,12 @@ public class Gift11Behaviour : DropBehaviour
 	
 	protected override void InitAction()
     {
-        var array = System.Enum.GetValues(typeof(State));
+        var values = System.Enum.GetValues(typeof(State));
         // Actions are indexed by (int)State, so State values must run from 0 to Length-1. States
         // not listed stay null.
-        actions = new System.Action[array.Length];
+        actions = new System.Action[values.Length];
 
-        foreach (State s in array)
+        foreach (State s in values)
         {
             switch (s)
             {

@@ -58,12 +58,12 @@ public class Gift22Behaviour : GiftBehaviour
 
 	protected void createGiftFake()
 	{
-		GameObject gameObject = Instantiate(Resources.Load("prefabs/puzzle/fakegift")) as GameObject;
-		gameObject.transform.SetParent(transform);
-		gameObject.transform.localScale = Vector3.one;
-		giftFake = gameObject.GetComponent<SpineAnimationBehaviour>();
+		GameObject fakeObject = Instantiate(Resources.Load("prefabs/puzzle/fakegift")) as GameObject;
+		fakeObject.transform.SetParent(transform);
+		fakeObject.transform.localScale = Vector3.one;
+		giftFake = fakeObject.GetComponent<SpineAnimationBehaviour>();
 		giftFake.Init();
-		setGiftFakePosition(gameObject.transform);
+		setGiftFakePosition(fakeObject.transform);
 	}
 
 	protected virtual void setGiftFakePosition(Transform fake)
@@ -94,24 +94,24 @@ public class Gift22Behaviour : GiftBehaviour
 
 	protected void createPart(int col, int row)
 	{
-		GameObject gameObject = Instantiate(Resources.Load("prefabs/puzzle/giftpart")) as GameObject;
-		gameObject.transform.SetParent(transform);
-		gameObject.transform.localPosition = Vector3.zero;
-		GiftPartBehaviour component = gameObject.GetComponent<GiftPartBehaviour>();
-		component.isBlock = true;
-		component.Init(col, row);
-		BoardInstance.setObjectInList(gameObject, col, row);
-		giftParts.Add(component);
+		GameObject partObject = Instantiate(Resources.Load("prefabs/puzzle/giftpart")) as GameObject;
+		partObject.transform.SetParent(transform);
+		partObject.transform.localPosition = Vector3.zero;
+		GiftPartBehaviour part = partObject.GetComponent<GiftPartBehaviour>();
+		part.isBlock = true;
+		part.Init(col, row);
+		BoardInstance.setObjectInList(partObject, col, row);
+		giftParts.Add(part);
 	}
 
 	protected virtual void down(int col, int row, Vector3 downposition)
 	{
 		// Deltas must be taken before downMain overwrites mCol and mRow. The parts then move by
 		// the same offset.
-		int col2 = col - mCol;
-		int row2 = row - mRow;
+		int deltaCol = col - mCol;
+		int deltaRow = row - mRow;
 		downMain(col, row, downposition);
-		downParts(col2, row2);
+		downParts(deltaCol, deltaRow);
 		if (NumOfLinePartToSpawn != 0 && BoardInstance.IsBoardTileNormalAtColRow(col, row - 1) && BoardInstance.IsBoardTileNormalAtColRow(col + 1, row - 1))
 		{
 			createPart(col, row - 1);
@@ -226,12 +226,12 @@ public class Gift22Behaviour : GiftBehaviour
 
 	protected virtual void catchOut(Vector3 des)
 	{
-		Singleton<SoundController>.Instance.playSound(27);
+		Singleton<SoundController>.Instance.playSound(GameConsts.DEFAULT_SOUND_GIFT_FLY);
 		// 102 keeps the sprite above the trail, which Init gives sortingOrder 101.
 		giftFake.changeSortingOrder(102);
 		BoardInstance.giftCatchOutList.Add(gameObject);
 		curvePath = new CurvePath();
-		curvePath.setPoint(base.transform.position, des);
+		curvePath.setPoint(transform.position, des);
 		timeCount = 0f;
 		switchState(State.CATCHOUT);
 	}
@@ -285,11 +285,10 @@ public class Gift22Behaviour : GiftBehaviour
 		speed = downSpeed;
 		// Expects a TrailRenderer on the first child. GetChild(0) throws when there are no
 		// children.
-		TrailRenderer component = transform.GetChild(0).GetComponent<TrailRenderer>();
-		component.sortingLayerName = "candy";
-		component.sortingOrder = 101;
-		Material[] materials = new Material[1] { MonoSingleton<GameInstanceBehaviour>.Instance.giftMaterialList[1] };
-		component.materials = materials;
+		TrailRenderer trail = transform.GetChild(0).GetComponent<TrailRenderer>();
+		trail.sortingLayerName = "candy";
+		trail.sortingOrder = 101;
+		trail.materials = new Material[1] { MonoSingleton<GameInstanceBehaviour>.Instance.giftMaterialList[1] };
 		createGiftFake();
 		createGiftParts(mCol, mRow);
 	}
@@ -400,10 +399,10 @@ public class Gift22Behaviour : GiftBehaviour
 
 	protected virtual void updateGenState()
 	{
-		if (base.transform.localPosition != mDestinationPosition)
+		if (transform.localPosition != mDestinationPosition)
 		{
 			updateDownSpeed();
-			base.transform.localPosition = Vector3.MoveTowards(base.transform.localPosition, mDestinationPosition, speed * Time.smoothDeltaTime);
+			transform.localPosition = Vector3.MoveTowards(transform.localPosition, mDestinationPosition, speed * Time.smoothDeltaTime);
 		}
 		else
 		{
@@ -417,27 +416,27 @@ public class Gift22Behaviour : GiftBehaviour
 
 	protected void updateNormalState()
 	{
-		int rowCandyCanMoveDown = getRowCandyCanMoveDown();
-		if (rowCandyCanMoveDown > -1)
+		int targetRow = getRowCandyCanMoveDown();
+		if (targetRow > -1)
 		{
-			down(mCol, rowCandyCanMoveDown, BoardInstance.getBoardPositionWithColRow(mCol, rowCandyCanMoveDown));
+			down(mCol, targetRow, BoardInstance.getBoardPositionWithColRow(mCol, targetRow));
 		}
 	}
 
 	protected virtual void updateMoveDownState()
 	{
-		if (base.transform.localPosition != mDestinationPosition)
+		if (transform.localPosition != mDestinationPosition)
 		{
 			updateDownSpeed();
-			base.transform.localPosition = Vector3.MoveTowards(base.transform.localPosition, mDestinationPosition, speed * Time.smoothDeltaTime);
+			transform.localPosition = Vector3.MoveTowards(transform.localPosition, mDestinationPosition, speed * Time.smoothDeltaTime);
 		}
 		else
 		{
-			Singleton<SoundController>.Instance.playSound(4);
-			int rowCandyCanMoveDown = getRowCandyCanMoveDown();
-			if (rowCandyCanMoveDown > -1)
+			Singleton<SoundController>.Instance.playSound(GameConsts.DEFAULT_SOUND_DROP_INDEX);
+			int targetRow = getRowCandyCanMoveDown();
+			if (targetRow > -1)
 			{
-				down(mCol, rowCandyCanMoveDown, BoardInstance.getBoardPositionWithColRow(mCol, rowCandyCanMoveDown));
+				down(mCol, targetRow, BoardInstance.getBoardPositionWithColRow(mCol, targetRow));
 			}
 			else
 			{
@@ -455,10 +454,10 @@ public class Gift22Behaviour : GiftBehaviour
 	{
 		if (giftFake.IsEndOfAnimation())
 		{
-			int rowCandyCanMoveDown = getRowCandyCanMoveDown();
+			int targetRow = getRowCandyCanMoveDown();
 			// -2 only arises on the bottom row, or above a hole with too little room beneath. The
 			// gift is then collected.
-			if (rowCandyCanMoveDown == -2)
+			if (targetRow == -2)
 			{
 				free();
 			}
@@ -479,7 +478,7 @@ public class Gift22Behaviour : GiftBehaviour
 		// frame.
 		CatchOutSpeed += 0.5f * Time.smoothDeltaTime;
 		timeCount += CatchOutSpeed * Time.smoothDeltaTime;
-		base.transform.position = curvePath.CalculateBezierPoint(timeCount);
+		transform.position = curvePath.CalculateBezierPoint(timeCount);
 		if (timeCount <= 0.3f)
 		{
 			return;
@@ -489,17 +488,15 @@ public class Gift22Behaviour : GiftBehaviour
 			// At 1 the curve is complete. The mission, sound and reward text update once, then the
 			// object is destroyed.
 			UpdateMission(mID);
-			Singleton<SoundController>.Instance.playSound(25);
+			Singleton<SoundController>.Instance.playSound(GameConsts.DEFAULT_SOUND_GIFT_COLLECT);
 			BoardInstance.updateRewardText();
-			Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 	}
 
 	private void UpdateMission(int mId)
 	{
-		EventID id = EventID.OnCollect;
-		int id2 = mId;
 		// The payload is the id with ".0" appended; for example, id 3 posts "3.0".
-		EvenDispatcherExtension.PostEvent(EventDispatcher.Instance, id, id2 + ".0");
+		EvenDispatcherExtension.PostEvent(EventDispatcher.Instance, EventID.OnCollect, mId + ".0");
 	}
 }

@@ -6,10 +6,6 @@ using UnityEngine;
 /// </summary>
 public class Gift33Behaviour : Gift22Behaviour
 {
-	public Gift33Behaviour()
-	{
-	}
-
 	protected override void setGiftFakePosition(Transform fake)
 	{
 		Vector3 localPosition = Vector3.zero;
@@ -55,15 +51,15 @@ public class Gift33Behaviour : Gift22Behaviour
 
 	protected override void down(int col, int row, Vector3 downposition)
 	{
-		int col2 = col - mCol;
-		int row2 = row - mRow;
+		int deltaCol = col - mCol;
+		int deltaRow = row - mRow;
 		// Deltas are computed before mCol and mRow change, as in the base down().
 		BoardInstance.updateObjectInList(mCol, mRow, col, row);
 		mCol = col;
 		mRow = row;
 		mDestinationPosition = downposition;
 		switchState(State.MOVEDOWN);
-		downParts(col2, row2);
+		downParts(deltaCol, deltaRow);
 		if (NumOfLinePartToSpawn == 0)
 		{
 			return;
@@ -86,7 +82,7 @@ public class Gift33Behaviour : Gift22Behaviour
 			NumOfLinePartToSpawn = 1;
 			// The second upper row is added in the same move only when the gift fell more than one
 			// row.
-			if (row2 > 1 && BoardInstance.IsBoardTileNormalAtColRow(col, row - 2) && BoardInstance.IsBoardTileNormalAtColRow(col + 1, row - 2) && BoardInstance.IsBoardTileNormalAtColRow(col + 2, row - 2))
+			if (deltaRow > 1 && BoardInstance.IsBoardTileNormalAtColRow(col, row - 2) && BoardInstance.IsBoardTileNormalAtColRow(col + 1, row - 2) && BoardInstance.IsBoardTileNormalAtColRow(col + 2, row - 2))
 			{
 				createPart(col, row - 2);
 				createPart(col + 1, row - 2);
@@ -177,8 +173,8 @@ public class Gift33Behaviour : Gift22Behaviour
 	{
 		if (giftFake.IsEndOfAnimation())
 		{
-			int rowCandyCanMoveDown = getRowCandyCanMoveDown();
-			if (rowCandyCanMoveDown == -2)
+			int targetRow = getRowCandyCanMoveDown();
+			if (targetRow == -2)
 			{
 				free();
 			}

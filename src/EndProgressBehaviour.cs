@@ -209,8 +209,8 @@ public class EndProgressBehaviour : SpineAnimationBehaviour {
 	{
 		// A level-up needs the bar exactly full and the level below 16. At level 16 the bar stays
 		// full and the overflow is never replayed.
-		if (currentScore == TotalScore && userLevel < 16) {
-			Singleton<SoundController>.Instance.playSound(40);
+		if (currentScore == TotalScore && userLevel < GameConsts.MAX_LEVEL) {
+			Singleton<SoundController>.Instance.playSound(GameConsts.DEFAULT_SOUND_LEVEL_UP_PAPER_GUN);
 			isLevelUp = true;
 			userLevel += 1;
 			currentScore = 0;

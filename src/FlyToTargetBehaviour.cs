@@ -71,7 +71,7 @@ public class FlyToTargetBehaviour : MonoBehaviour
 			timecount = 0.0f;
 			state = State.Ready;
 			trailChil.enabled = false;
-			Singleton<SoundController>.Instance.playSound (65);
+			Singleton<SoundController>.Instance.playSound (GameConsts.DEFAULT_SOUND_SIMULATION_COIN);
 			ReturnToPool ();
         }
 		else
@@ -144,7 +144,7 @@ public class FlyToTargetBehaviour : MonoBehaviour
 	public void SortLayer(){
 		trailChil.sortingLayerName = "top";
 		trailChil.sortingOrder = 10;
-		if ((bool)sprite) {
+		if (sprite) {
 			sprite.sortingLayerName = "top";
 			sprite.sortingOrder = 10;
 		}

@@ -56,7 +56,7 @@ public class EventProcessBehaviour : MonoBehaviour
 					GiftProcess[i].gameObject.SetActive(true);
 					// A marker's x is target / total target mapped onto -360..360, so 50 of 200
 					// gives -180.
-					GiftProcess[i].rectTransform.localPosition = new UnityEngine.Vector3((float)giftTargets[i] / (float)Singleton<LiveOpsManager>.Instance.GetTargetValue() * 720f - 360f, GiftProcess[i].rectTransform.localPosition.y, GiftProcess[i].rectTransform.localPosition.z);
+					GiftProcess[i].rectTransform.localPosition = new Vector3((float)giftTargets[i] / (float)Singleton<LiveOpsManager>.Instance.GetTargetValue() * 720f - 360f, GiftProcess[i].rectTransform.localPosition.y, GiftProcess[i].rectTransform.localPosition.z);
 					// Only the first three marker slots get event sprites. Any further active
 					// slots keep their existing sprite.
 					switch (i)
@@ -105,7 +105,7 @@ public class EventProcessBehaviour : MonoBehaviour
 		ProcessValueText.text = PlayerData.Current.numberEventGiftCollected.ToString();
 		ProcessValueText.font = Singleton<FontManager>.Instance.GetFont(FontType.PoesenOne);
 
-		ProcessValue.DOFillAmount(UnityEngine.Mathf.Clamp((float)PlayerData.Current.numberEventGiftCollected / (float)Singleton<LiveOpsManager>.Instance.GetTargetValue(), 0f, 1f), 0.4f).OnUpdate(() =>
+		ProcessValue.DOFillAmount(Mathf.Clamp((float)PlayerData.Current.numberEventGiftCollected / (float)Singleton<LiveOpsManager>.Instance.GetTargetValue(), 0f, 1f), 0.4f).OnUpdate(() =>
 		{
 			if (ProcessValue.fillAmount - previousPercent > 0.3f)
 			{
@@ -121,9 +121,9 @@ public class EventProcessBehaviour : MonoBehaviour
 
 		// The stored total is clamped to the range 0 to the target value, so anything collected
 		// past the target is lost.
-		PlayerData.Current.numberEventGiftCollected = UnityEngine.Mathf.Clamp(PlayerData.Current.numberEventGiftCollected + candyNum, 0, Singleton<LiveOpsManager>.Instance.GetTargetValue());
+		PlayerData.Current.numberEventGiftCollected = Mathf.Clamp(PlayerData.Current.numberEventGiftCollected + candyNum, 0, Singleton<LiveOpsManager>.Instance.GetTargetValue());
 
-		CandyImage.transform.DOScale(new UnityEngine.Vector3(1.2f, 1.2f), 0.5f).OnComplete(() => CandyImage.transform.DOScale(new UnityEngine.Vector3(1, 1), 0.1f).OnComplete(() => GetCandy()));
+		CandyImage.transform.DOScale(new Vector3(1.2f, 1.2f), 0.5f).OnComplete(() => CandyImage.transform.DOScale(new Vector3(1, 1), 0.1f).OnComplete(() => GetCandy()));
 	}
 
 	private void GetCandy()
@@ -132,12 +132,11 @@ public class EventProcessBehaviour : MonoBehaviour
 		// gained amount scaled by the fill's progress from where it starts to fillTarget, and the
 		// exact total is written when the tween completes.
 		int currentValue = int.Parse(ProcessValueText.text);
-		int temp = PlayerData.Current.numberEventGiftCollected;
-		int ratio = temp - currentValue;
-		float fillTarget = UnityEngine.Mathf.Clamp((float)PlayerData.Current.numberEventGiftCollected / (float)Singleton<LiveOpsManager>.Instance.GetTargetValue(), 0f, 1f);
+		int gained = PlayerData.Current.numberEventGiftCollected - currentValue;
+		float fillTarget = Mathf.Clamp((float)PlayerData.Current.numberEventGiftCollected / (float)Singleton<LiveOpsManager>.Instance.GetTargetValue(), 0f, 1f);
 
 		float startFill = ProcessValue.fillAmount;
-		ProcessValue.DOFillAmount(fillTarget, 0.5f).OnUpdate(() => ProcessValueText.text = (currentValue + (int)(ratio * ((ProcessValue.fillAmount - startFill) / (fillTarget - startFill)))).ToString()).OnComplete(() =>
+		ProcessValue.DOFillAmount(fillTarget, 0.5f).OnUpdate(() => ProcessValueText.text = (currentValue + (int)(gained * ((ProcessValue.fillAmount - startFill) / (fillTarget - startFill)))).ToString()).OnComplete(() =>
 		{
 			ProcessValueText.text = PlayerData.Current.numberEventGiftCollected.ToString();
 

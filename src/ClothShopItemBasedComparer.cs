@@ -4,10 +4,6 @@ using UnityEngine;
 
 public class ClothShopItemBasedComparer : IComparer<ClothShopItem>
 {
-    public ClothShopItemBasedComparer()
-    {
-
-    }
     /// <summary>
     /// Sorts owned items first, then featured, then lower unlock level, then lower rate. Neither
     /// item may be null.

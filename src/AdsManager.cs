@@ -351,15 +351,15 @@ public class AdsManager : Singleton<AdsManager>
         {
             case CrossPromoGame.Daily2048:
                 currentCrossPromo = CrossPromoGame.FancyDogs;
-                PlayerPrefs.SetInt("LastCrossPromoBanner", 1);
+                PlayerPrefs.SetInt("LastCrossPromoBanner", (int)CrossPromoGame.FancyDogs);
                 return CrossPromoBanner[1];
             case CrossPromoGame.FancyDogs:
                 currentCrossPromo = CrossPromoGame.FancyCatsSolitaite;
-                PlayerPrefs.SetInt("LastCrossPromoBanner", 2);
+                PlayerPrefs.SetInt("LastCrossPromoBanner", (int)CrossPromoGame.FancyCatsSolitaite);
                 return CrossPromoBanner[2];
             case CrossPromoGame.FancyCatsSolitaite:
                 currentCrossPromo = CrossPromoGame.Daily2048;
-                PlayerPrefs.SetInt("LastCrossPromoBanner", 0);
+                PlayerPrefs.SetInt("LastCrossPromoBanner", (int)CrossPromoGame.Daily2048);
                 return CrossPromoBanner[0];
         }
         return null;

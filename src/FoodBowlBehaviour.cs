@@ -11,7 +11,7 @@ public class FoodBowlBehaviour : MonoBehaviour
 	/// <summary>
 	/// The most fish one drag can carry. 70 fish give drags of 30, 30 and 10.
 	/// </summary>
-	private int min = 30;
+	private int maxPerDrag = 30;
 
 
 	// Use this for initialization
@@ -59,13 +59,13 @@ public class FoodBowlBehaviour : MonoBehaviour
 		DisableRaycast();
 		dragItem.Reset();
 	
-		if (foods >= min)
+		if (foods >= maxPerDrag)
 		{
 			dragItem.gameObject.SetActive(true);
-			dragItem.numOfFood = min;
+			dragItem.numOfFood = maxPerDrag;
 			// Only the local count drops here. PlayerData.fish is written when the drag is dropped
 			// or put back.
-			foods -= min;
+			foods -= maxPerDrag;
 			dragItem.txtNum.text = dragItem.numOfFood.ToString();
 		}
 		else if (foods > 0)

@@ -7,16 +7,16 @@ using System.Collections.Generic;
 /// itself off and reports each cat as a photo.
 /// </summary>
 public class TriggerMissionCamera : MonoBehaviour {
-    List<GameObject> games = new List<GameObject>();	
+    List<GameObject> touchedCats = new List<GameObject>();	
 
     
    private void ListTrigger()
    {
-       for(int i = 0 ;i < games.Count ;i  ++)
+       for(int i = 0 ;i < touchedCats.Count ;i  ++)
        {
-            if(games[i].tag == "cat"){
+            if(touchedCats[i].tag == "cat"){
                 // This assumes every object tagged "cat" has a MeowBehaviour.
-                MeowBehaviour meow =  games[i].GetComponent<MeowBehaviour>() ;
+                MeowBehaviour meow =  touchedCats[i].GetComponent<MeowBehaviour>() ;
                 // States not listed post no state event, but a cat can still count as a giant cat
                 // below.
                 switch (meow.meowState)
@@ -48,7 +48,7 @@ public class TriggerMissionCamera : MonoBehaviour {
        
        }
        // Cleared after reporting, so the next enable starts empty.
-       games.Clear();
+       touchedCats.Clear();
    }
 
    void OnEnable()
@@ -71,7 +71,7 @@ public class TriggerMissionCamera : MonoBehaviour {
         {
             if (col.gameObject.tag == "cat")
             {
-                games.Add(col.gameObject);
+                touchedCats.Add(col.gameObject);
             }
         }
     }

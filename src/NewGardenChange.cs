@@ -7,7 +7,6 @@ public class NewGardenChange : MonoBehaviour
 {
     public Transform TalkChat;
     public TextMesh TapMeText;
-    static Action bbm;
     private void OnEnable()
     {
         TapMeText.text = Singleton<GameText>.Instance.TAP_ME;

@@ -59,7 +59,7 @@ public class FireworkShooter : MonoBehaviour
 	}
 
 	public void Init(int numberShooter){
-		TimeToShoot = (float) numberShooter;
+		TimeToShoot = numberShooter;
 		this.gameObject.SetActive (true);
 	}
 
@@ -109,7 +109,7 @@ public class FireworkShooter : MonoBehaviour
 		Singleton<GlobalObjectPool>.Instance.returnToPool (FireworkSystem [2].gameObject, GlobalObjectPool.objectsIndex.firework_C);
 		FireworkSystem.Clear ();
 		yield return new WaitForSeconds (1f);
-		Singleton<GlobalObjectPool>.Instance.returnToPool (transform.gameObject, GlobalObjectPool.objectsIndex.fireworkShooter);
+		Singleton<GlobalObjectPool>.Instance.returnToPool (gameObject, GlobalObjectPool.objectsIndex.fireworkShooter);
 	}
 
 	protected void Shoot(){

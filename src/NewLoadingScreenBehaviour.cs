@@ -310,13 +310,13 @@ public class NewLoadingScreenBehaviour : Singleton<NewLoadingScreenBehaviour>
         txtLoading.gameObject.SetActive(true);
         txtFunfact.gameObject.SetActive(true);
         // Gives 1 to numOfFunfact inclusive. A draw of 31 is shown as fact 30.
-        int numMR = UnityEngine.Random.Range(1, numOfFunfact + 1);
-        if (numMR == 31)
+        int factNumber = UnityEngine.Random.Range(1, numOfFunfact + 1);
+        if (factNumber == 31)
         {
-            numMR = 30;
+            factNumber = 30;
         }
 
-        txtFunfact.text = Singleton<GameText>.Instance.FixText(LanguageManager.Instance.GetTextValue("CATS_FUN_FACT_" + numMR));
+        txtFunfact.text = Singleton<GameText>.Instance.FixText(LanguageManager.Instance.GetTextValue("CATS_FUN_FACT_" + factNumber));
     }
 
     private void ShowLoading()

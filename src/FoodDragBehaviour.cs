@@ -126,9 +126,9 @@ public class FoodDragBehaviour : MonoBehaviour
 		// Food is placed at z 5.
 		pos.z = 5f;
 		food.transform.position = pos;
-		FishBowlBehavior bw = food.GetComponent<FishBowlBehavior>();
-		bw.prop.NumOfFood = numOfFood;
-		bw.Save();
+		FishBowlBehavior bowl = food.GetComponent<FishBowlBehavior>();
+		bowl.prop.NumOfFood = numOfFood;
+		bowl.Save();
 		// The bowl already subtracted these fish when the drag began, so its count is now the
 		// value to save.
 		PlayerData.Current.fish = this.foodBowl.GetFoods();

@@ -58,11 +58,11 @@ public class DialogFreeCatBehaviour : Dialog
 		dict.TryGetValue("DESC", out desc);
 		dict.TryGetValue("CATNAME", out catname);
 
-		string t = null;
+		string quantityText = null;
 		// A missing QUANTITY leaves 0. int.Parse throws on text that is not a whole number.
-		if (dict.TryGetValue("QUANTITY", out t) && t != null)
+		if (dict.TryGetValue("QUANTITY", out quantityText) && quantityText != null)
 		{
-			quantity = int.Parse(t.ToString());
+			quantity = int.Parse(quantityText.ToString());
 		}
 	
 		// Empty INFO keeps whatever text txtInfo already shows.

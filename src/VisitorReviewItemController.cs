@@ -58,8 +58,8 @@ public class VisitorReviewItemController : MonoBehaviour
         }
         // True when the reviewer is not yet in the friend list, and only then is the add button
         // shown.
-        bool isFriend = !PlayerData.Current.listFriendId.Contains(review.getSocialId);
-        btnAdd.gameObject.SetActive(isFriend);
+        bool isNotFriend = !PlayerData.Current.listFriendId.Contains(review.getSocialId);
+        btnAdd.gameObject.SetActive(isNotFriend);
 
         // The id is recorded as soon as the badge is shown, so the badge appears only the first
         // time a review is loaded.

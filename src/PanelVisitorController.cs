@@ -71,10 +71,10 @@ public class PanelVisitorController : MonoBehaviour
 
     void AddVisitorToPanel(VisitorReview review)
     {
-        var temp = Instantiate(visitorItemPrefab, contain);
-        var controller = temp.GetComponent<VisitorReviewItemController>();
+        var item = Instantiate(visitorItemPrefab, contain);
+        var controller = item.GetComponent<VisitorReviewItemController>();
         controller.LoadInfo(review, anynomousSprite);
-        temp.transform.localScale = Vector3.one;
+        item.transform.localScale = Vector3.one;
         //add visitor to scroll
     }
 

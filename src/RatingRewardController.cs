@@ -87,32 +87,32 @@ public class RatingRewardController : MonoBehaviour
     {
         rating = PlayerData.Current.totalRating;
         txtTotalRating.text = rating.ToString();
-        float ratio1 = 0;
-        float ratio2 = 0;
+        float slope = 0;
+        float progress = 0;
         if (rating < goal1)
         {
-            ratio1 = goalRatio1 / goal1;
-            ratio2 = ratio1 * rating;
+            slope = goalRatio1 / goal1;
+            progress = slope * rating;
         }
         else if (rating < goal2)
         {
-            ratio1 = (goalRatio2 - goalRatio1) / (goal2 - goal1);
-            ratio2 = ratio1 * (rating - goal1) + goalRatio1;
+            slope = (goalRatio2 - goalRatio1) / (goal2 - goal1);
+            progress = slope * (rating - goal1) + goalRatio1;
         }
         else if (rating < goal3)
         {
-            ratio1 = (goalRatio3 - goalRatio2) / (goal3 - goal2);
-            ratio2 = ratio1 * (rating - goal2) + goalRatio2;
+            slope = (goalRatio3 - goalRatio2) / (goal3 - goal2);
+            progress = slope * (rating - goal2) + goalRatio2;
         }
         else
         {
             // Past goal3 the bar reaches full width at rating 2*goal3+goal1. With goal1 10 and
             // goal3 50, that is 110.
-            ratio1 = (1 - goalRatio3) / (goal3 + goal1);
-            ratio2 = ratio1 * (rating - goal3) + goalRatio3;
+            slope = (1 - goalRatio3) / (goal3 + goal1);
+            progress = slope * (rating - goal3) + goalRatio3;
         }
 
-        progressScaler.DOScaleX(ratio2, 0.3f);
+        progressScaler.DOScaleX(progress, 0.3f);
     }
 
     void GetTimeToSunday()

@@ -84,7 +84,7 @@ public class eCardsShare : MonoBehaviour
             UIBackground.transform.DOKill();
             UIBackground.transform.DOScale(Vector3.zero, 0.4f).SetEase(Ease.InBack).OnComplete(() => {
                 gameObject.SetActive(false);
-                if (!object.ReferenceEquals(OnClose, null))
+                if (OnClose != null)
                 {
                     OnClose();
                     OnClose = null;

@@ -47,7 +47,7 @@ public class eCardsManager : Singleton<eCardsManager>
             obj.GetComponent<eCardsTem>().ChangeImage(eCardsImage[i], color[i]);
             obj.GetComponent<eCardsTem>().IsHaveMission = false;
             obj.GetComponent<eCardsTem>().DefaultText = DefaultText[i];
-            obj.gameObject.SetActive(true);
+            obj.SetActive(true);
         }
 
         txtTitle.text = Singleton<GameText>.Instance.TEXT_E_CARDS;

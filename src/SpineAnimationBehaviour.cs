@@ -35,26 +35,26 @@ public class SpineAnimationBehaviour : MonoBehaviour
     }
 
     /// <summary>
-    /// flag = true puts the skeleton in its setup pose so the new skin's attachments show.
+    /// toSetupPose = true puts the skeleton in its setup pose so the new skin's attachments show.
     /// </summary>
-    public void setSkin(string skinName, bool flag = true)
+    public void setSkin(string skinName, bool toSetupPose = true)
     {
         skeletonAnimation.Skeleton.SetSkin(skinName);
-        if (flag)
+        if (toSetupPose)
         {
             skeletonAnimation.Skeleton.SetToSetupPose();
         }
     }
 
     /// <summary>
-    /// Puts the skeleton back to its setup pose; flag = true also starts the current animation
+    /// Puts the skeleton back to its setup pose; restart = true also starts the current animation
     /// again from its beginning.
     /// </summary>
-    public void resetAnimation(bool flag = false)
+    public void resetAnimation(bool restart = false)
     {
         skeletonAnimation.Skeleton.SetToSetupPose();
         TrackEntry entry = skeletonAnimation.AnimationState.GetCurrent(0);
-        if (flag && entry != null)
+        if (restart && entry != null)
         {
             entry.TrackTime = 0;
         }

@@ -1,5 +1,5 @@
 /// <summary>
-/// Availability of a cloth in the shop (ClothShopItem.available). The first commit reads none of its
+/// Availability of a cloth in the shop (ClothShopItem.available). The game reads none of its
 /// members.
 /// </summary>
 public class Available

@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using System;
 using SmartLocalization;
 
 public class NewGardenChange : MonoBehaviour
